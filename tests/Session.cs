@@ -1,0 +1,26 @@
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the example program as a user does: a fresh phone with its own prefs file, typed commands.
+/// </summary>
+static class Session
+{
+	public static string Start(string commands = "")
+	{
+		string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".txt");
+		Phone.Start(960, 640, prefs);
+		return Do(commands);
+	}
+
+	/// <summary>Runs the commands (one a line) and returns what they print.</summary>
+	public static string Do(string commands)
+	{
+		StringWriter output = new StringWriter();
+		foreach(string line in commands.Split('\n'))
+			Phone.Run(line, output);
+		return output.ToString();
+	}
+}
