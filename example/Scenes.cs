@@ -17,4 +17,7 @@ public static partial class Scenes
 	static partial void RegisterPlay();
 	static partial void RegisterAnnouncer();
 	static partial void RegisterStore();
+
+	/// <summary>Adds a practice play's tutorial and result objects (PracticeText, GUI_Practice) to scene 0_play.</summary>
+	static partial void AddPractice(int play);
 }
