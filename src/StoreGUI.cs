@@ -526,7 +526,7 @@ public class StoreGUI : MonoBehaviour
 		previewOn = false;
 		
 		//---Reset to correct Build
-		if(currentProduct.wasPurchased() == false){
+		if(clone != null && currentProduct.wasPurchased() == false){
 			
 			print("undo Preview settings");
 			CS.setEquipment(currentProduct.getType(), archetype, tempEquip);	
@@ -646,6 +646,8 @@ public class StoreGUI : MonoBehaviour
 			case "NECK ROLL":
 				return "AccessoriesNeck";
 				
+			case "SHOULDER PADS":
+				return "AccessoriesShoulder";
 			case "VISOR":
 				return "AccessoriesVisor";
 			default:
