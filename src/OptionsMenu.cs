@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Options overlay used both in the "Menu" scene and in play scenes. In a play scene it talks to
+/// Options overlay used both in the "menu" scene and in play scenes. In a play scene it talks to
 /// InGameButtons and SoundManager; in the menu scene it talks to GUIHandler.
 /// </summary>
 public class OptionsMenu : MonoBehaviour {
@@ -34,10 +34,10 @@ public class OptionsMenu : MonoBehaviour {
 	void Awake () {
 		timer = 0;
 
-		// Any scene other than "Menu" counts as in-game. Its name is expected to be
+		// Any scene other than "menu" counts as in-game. Its name is expected to be
 		// "<game>_<play>", and the first character kept in loadedLevel picks the game, with "0"
 		// meaning practice.
-		if(Application.loadedLevelName == "Menu"){
+		if(Application.loadedLevelName == "menu"){
 			inGame = false;
 			guiH = Camera.main.GetComponent<GUIHandler>();
 		}else{
