@@ -827,7 +827,7 @@ public class GUIHandler : MonoBehaviour
         {
 
             game = int.Parse(compound[1]);
-			isGameToast=true;
+			isGameToast=ActivateGameToast();
 
 
         }
