@@ -133,3 +133,68 @@ public class LobbyTests
 		Assert.Equal(0, PlayerPrefs.GetInt("HighestTrophy"));
 	}
 }
+
+public class LobbyRuleTests
+{
+	static int[] Colours()
+	{
+		return new[] { PlayerPrefs.GetInt("Primary_Color"), PlayerPrefs.GetInt("Secondary_Color"), PlayerPrefs.GetInt("H_SkinColor") };
+	}
+
+	[Fact]
+	public void SwatchesAreHitOnlyInColourModeInsideTheirRows()
+	{
+		Session.Start("wait 2\ntap 55 325\nwait 1.5\ntap 314 320\nwait 1\ntap 600 420\nwait 0.2");
+		Assert.Equal(new[] { 7, 0, 10 }, Colours());
+		Session.Do("tap 800 515\nwait 0.2\ntap 600 370\nwait 0.2\ntap 425 420\nwait 0.2");
+		Assert.Equal(new[] { 7, 0, 10 }, Colours());
+		Session.Do("tap 430 450\nwait 0.2\ntap 900 310\nwait 0.2\ntap 450 180\nwait 0.2");
+		Assert.Equal(new[] { 0, 8, 9 }, Colours());
+	}
+
+	[Fact]
+	public void RankAndTrophiesFollowTheStarThresholds()
+	{
+		Session.Start("wait 2\ntap 55 325\nwait 1.5");
+		foreach(int[] c in new[] { new[] { 79, 0, 0 }, new[] { 80, 1, 1 }, new[] { 399, 4, 4 }, new[] { 400, 5, 5 }, new[] { 480, 5, 6 } }) {
+			PlayerPrefs.SetInt("Star_Count", c[0]);
+			string gym2 = Session.Do("tap 480 320\nwait 1\nscreen\ntap 580 80\nwait 1");
+			Assert.Contains("Rank_" + c[1] + "\n", gym2);
+			Assert.Contains("Trophies" + c[2] + "\n", gym2);
+		}
+	}
+
+	[Fact]
+	public void ToastsShowOnlyForANewTrophyOrAnUnpaidGame()
+	{
+		Session.Start();
+		PlayerPrefs.SetInt("Star_Count", 85);
+		Assert.Contains("btnPlay", Session.Do("wait 1\nscreen"));
+		Assert.Equal(-1, PlayerPrefs.GetInt("HighestTrophy"));
+
+		Session.Start();
+		PlayerPrefs.SetString("fromGame", "completed:1");
+		PlayerPrefs.SetString("game1", "paidOut");
+		Assert.Contains("btnPlay", Session.Do("wait 1\nscreen"));
+		Assert.Equal(300, PlayerPrefs.GetInt("currentCash"));
+
+		Session.Start();
+		PlayerPrefs.SetString("fromGame", "true:3");
+		Assert.Matches("game3 +39 +32 +114 +111", Session.Do("wait 2\nscreen"));
+		Assert.Equal(" ", PlayerPrefs.GetString("fromGame"));
+	}
+
+	[Fact]
+	public void OnlyPlaysWithASavedStarCountStart()
+	{
+		Session.Start();
+		PlayerPrefs.SetInt("PlaceInMenu", 2);
+		PlayerPrefs.SetInt("play_2_4", 2);
+		string game2 = Session.Do("wait 2\ntap 480 75\nwait 1\nscreen");
+		Assert.Matches("p04 .* 5-2\n", game2);
+		Assert.Matches("p00 .* locked\n", game2);
+		Assert.Equal(new[] { 0, 0, -1, -1 }, new[] { PlayerPrefs.GetInt("play_0_19"), PlayerPrefs.GetInt("play_1_0"), PlayerPrefs.GetInt("play_1_1"), PlayerPrefs.GetInt("play_3_0") });
+		Assert.Contains("scene: menu", Session.Do("tap 295 505\nwait 0.2\nscreen"));
+		Assert.Contains("scene: Load", Session.Do("tap 815 505\nscreen"));
+	}
+}
