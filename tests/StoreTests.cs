@@ -13,12 +13,10 @@ public class StoreTests
 		CameraMover.shelfIndex = 6;   // a fresh program's static: each test is a new start of the phone
 	}
 
+	// From the start through the lobby: a left swipe there goes to the equipment side, which opens the store.
 	static string Open(string commands = "")
 	{
-		Session.Start("wait 2");
-		PlayerPrefs.SetString("Current_Player", "H");
-		Host.LoadScene("Store");
-		return Session.Do("wait 0.5\n" + commands + "screen\nprefs");
+		return Session.Start("wait 2\nswipe 700 300 200 300\nwait 1.5\n" + commands + "screen\nprefs");
 	}
 
 	static string Prefs(string commands)
@@ -75,6 +73,7 @@ public class StoreTests
 		s = Session.Do(Buy + "screen\nprefs");
 		Assert.Contains("\"EQUIPPED\"", s);
 		Assert.Contains("H_helmet=1", s);
+		Assert.Contains("statStrength              440    380    470     40  stat13", Session.Do(Cancel + "tap 55 325\nwait 1.5\ntap 314 320\nwait 1\nscreen"));
 	}
 
 	[Fact]
