@@ -4,7 +4,9 @@ using Xunit;
 
 public class StoreTests
 {
-	// Buttons and icons of the Store scene; a left swipe brings the next item, an upward swipe the shelf below.
+	// Store taps: Buy/Equip/Unequip 850 50, Preview 650 50, Cancel 70 605, carrots up 480 530 / down 480 140,
+	// shelf icons at x 50 from money (y 40) up to helmets in 85 px steps. A left swipe brings the next item,
+	// an upward swipe the shelf below.
 	const string Buy = "tap 850 50\nwait 0.2\n", Preview = "tap 650 50\nwait 0.2\n", Cancel = "tap 70 605\nwait 0.5\n";
 	const string Next = "swipe 600 300 400 300\nwait 1\n", Down = "swipe 600 250 600 450\nwait 1\n";
 
@@ -34,6 +36,7 @@ public class StoreTests
 		Assert.Contains("iconHelmet                 15    439     85     77", s);
 		Assert.Contains("helmet_0=1", s);
 		Assert.Contains("helmet_1=0", s);
+		Assert.Contains("accessories_0=0", s);
 		float turned = StoreGUI.currentProduct.transform.rotation.y;
 		Session.Do("wait 0.5");
 		Assert.NotEqual(turned, StoreGUI.currentProduct.transform.rotation.y);
