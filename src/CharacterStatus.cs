@@ -110,6 +110,7 @@ public class CharacterStatus : MonoBehaviour {
     void Start () {
 
         bonusDirection = new Vector3(0, 0.5f, 0);
+        specialTackled = false;
 
         actionLines = Resources.Load("GUI/actionLines", typeof(Texture)) as Texture;
 
