@@ -322,7 +322,7 @@ public class AnnouncerGUI : MonoBehaviour {
 			// Only the first character of LastPlay is read, so this assumes a single-digit game;
 			// the lobby value is capped at 3.
 			string wtf = PlayerPrefs.GetString("LastPlay")[0].ToString();
-			int wtfi = int.Parse(wtf) + 1;
+			int wtfi = int.Parse(wtf);
 			if (wtfi>3) {
 				wtfi = 3;
 			}
