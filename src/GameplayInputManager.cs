@@ -30,8 +30,8 @@ public class GameplayInputManager : MonoBehaviour {
 
     void Awake() {
 		
-        // Only the component on the object named "overseer" survives.
-        if(transform.gameObject.name != "overseer")
+        // Only the component on the object named "Overseer" survives.
+        if(transform.gameObject.name != "Overseer")
             Destroy(this);
 
         //calculates specialHitArea
