@@ -99,7 +99,7 @@ public class CharacterMovement : MonoBehaviour {
 			extraSpeedFromStats = int.Parse(tempArray[2]);
 		}
 		
-		int currentSpeed = PlayerPrefs.GetInt(toMatch+"_spd");
+		int currentSpeed = PlayerPrefs.GetInt(toMatch+"_Speed");
 		
 		int totalSpeed = extraSpeedFromStats + currentSpeed;
 				

@@ -102,7 +102,7 @@ public class CharacterStatus : MonoBehaviour {
             statIncrease = int.Parse(combinedStats[0]);
         }
 
-        int moveSpeed = PlayerPrefs.GetInt(currentPlayer   +"_spd");
+        int moveSpeed = PlayerPrefs.GetInt(currentPlayer   +"_Speed");
 
         return statIncrease + moveSpeed;
 	}
