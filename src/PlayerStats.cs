@@ -167,6 +167,7 @@ public class PlayerStats : MonoBehaviour {
 		{
 			deactivateTimer();
 			waiting = false;
+			status = "running";
 		}
 	}
 
