@@ -35,6 +35,12 @@ public class PlayTests
 			.Select(e => e.renderer.material.mainTexture.name).ToArray();
 	}
 
+	/// <summary>The play has ended and handed over to scoring: through Load towards the AnnouncerScene.</summary>
+	static void Scored(string wait)
+	{
+		Assert.Matches("scene: (Load|AnnouncerScene)\n", Session.Do(wait + "\nscreen"));
+	}
+
 	static float DistanceTo(PlayerStats p)
 	{
 		return Vector3.Distance(Defender.transform.position, p.transform.position);
@@ -99,7 +105,7 @@ public class PlayTests
 		Session.Do("wait 2");
 		Assert.True(Defender.transform.position.z < -31.8f);
 		Assert.True(Status.failed);
-		Assert.Contains("scene: Load", Session.Do("wait 3.2\nscreen"));
+		Scored("wait 3.2");
 		Assert.Equal(1, PlayerPrefs.GetInt("failed"));
 	}
 
@@ -121,7 +127,7 @@ public class PlayTests
 			Assert.Equal(c.stumbles + 1, contacts);
 			Assert.False(Defender.animation.enabled);
 			Assert.False(guard.animation.enabled);
-			Assert.Contains("scene: Load", Session.Do("wait 3.1\nscreen"));
+			Scored("wait 3.1");
 			Assert.Equal("1_0 1", PlayerPrefs.GetString("LastPlay") + " " + PlayerPrefs.GetInt("failed"));
 		}
 	}
@@ -152,7 +158,7 @@ public class PlayTests
 		Assert.True(DistanceTo(Players[0]) < 1.5f);
 		Assert.DoesNotContain("GUI_Ingame", Session.Do("wait 0.3\nscreen"));
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Contains("scene: Load", Session.Do("wait 3\nscreen"));
+		Scored("wait 3");
 		Assert.Equal("1_0 0", PlayerPrefs.GetString("LastPlay") + " " + PlayerPrefs.GetInt("failed"));
 		Assert.Equal(0, PlayerPrefs.GetInt("play_1_1"));
 	}
@@ -172,7 +178,7 @@ public class PlayTests
 		Session.Do("wait 1.5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Status.failed);
-		Assert.Contains("scene: Load", Session.Do("wait 3\nscreen"));
+		Scored("wait 3");
 		Assert.Equal(0, PlayerPrefs.GetInt("failed"));
 	}
 
@@ -197,7 +203,7 @@ public class PlayTests
 		Assert.Contains("Offsides", Emitted());
 		float z = Defender.transform.position.z;
 		Assert.InRange(z, 0, 0.5f);
-		Assert.Contains("scene: Load", Session.Do("wait 3.2\nscreen"));
+		Scored("wait 3.2");
 		Assert.Equal(1, PlayerPrefs.GetInt("failed"));
 	}
 
@@ -246,7 +252,7 @@ public class PlayTests
 		Assert.True(back.transform.position.z > -16);
 		Session.Do("wait 1.5");
 		Assert.Contains("Touchdown", Emitted());
-		Assert.Contains("scene: Load", Session.Do("wait 0.7\nscreen"));
+		Scored("wait 0.7");
 		Assert.Equal("1_2 1", PlayerPrefs.GetString("LastPlay") + " " + PlayerPrefs.GetInt("failed"));
 	}
 
