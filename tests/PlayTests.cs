@@ -10,6 +10,14 @@ public class PlayTests
 {
 	const string Launch = "swipe 480 150 480 20";
 
+	/// <summary>A fresh phone starts with the game's statics cleared; a play left paused (or a
+	/// practice tutorial left up) by an earlier test in this process would freeze this one.</summary>
+	public PlayTests()
+	{
+		GameController.paused = false;
+		CharacterStatus.specialTackled = false;
+	}
+
 	/// <summary>Reaches the lobby (which picks the heavy player), then loads the play directly.</summary>
 	static void Play(string scene, string combinedBonus = null)
 	{
@@ -19,10 +27,17 @@ public class PlayTests
 		Host.LoadScene(scene);
 	}
 
+	/// <summary>Frame by frame until done (at most 30 s of frames).</summary>
+	static void Until(System.Func<bool> done)
+	{
+		for(int frame = 0; !done() && frame < 1500; frame++)
+			Session.Do("wait 0.02");
+		Assert.True(done());
+	}
+
 	static void At(float seconds)
 	{
-		while(Time.timeSinceLevelLoad < seconds)
-			Session.Do("wait 0.02");
+		Until(() => Time.timeSinceLevelLoad >= seconds);
 	}
 
 	static GameObject Defender { get { return GameObject.FindWithTag("character"); } }
@@ -118,7 +133,7 @@ public class PlayTests
 			Session.Do("wait 0.1");
 			PlayerStats guard = Players[1];
 			int contacts = 0;
-			while(!Status.failed) {
+			for(int frame = 0; !Status.failed && frame < 1500; frame++) {
 				float d = DistanceTo(guard);
 				if(d >= 0.85f && d < 1.5f)
 					contacts++;
@@ -153,8 +168,7 @@ public class PlayTests
 	{
 		Play("1_0");
 		Session.Do("wait 5.1\n" + Launch);
-		while(!Status.tackled)
-			Session.Do("wait 0.02");
+		Until(() => Status.tackled);
 		Assert.True(DistanceTo(Players[0]) < 1.5f);
 		Assert.DoesNotContain("GUI_Ingame", Session.Do("wait 0.3\nscreen"));
 		Assert.Equal(1f, Time.timeScale);
@@ -168,11 +182,9 @@ public class PlayTests
 	{
 		Play("1_0");
 		Session.Do("wait 5.1\n" + Launch);
-		while(DistanceTo(Players[0]) > 6)
-			Session.Do("wait 0.02");
+		Until(() => DistanceTo(Players[0]) <= 6);
 		Session.Do("tap 480 400");
-		while(!Status.tackled)
-			Session.Do("wait 0.02");
+		Until(() => Status.tackled);
 		Assert.Matches("GUI_Ingame +480 +320 +0 +0  actionLines", Session.Do("wait 0.2\nscreen"));
 		Assert.True(Time.timeScale < 1);
 		Session.Do("wait 1.5");
@@ -188,8 +200,7 @@ public class PlayTests
 		foreach(string early in new[] { "tap 480 400\nwait 5.1\n" + Launch, "wait 5.1\n" + Launch + "\ntap 480 400" }) {
 			Play("1_0");
 			Session.Do(early);
-			while(!Status.tackled)
-				Session.Do("wait 0.02");
+			Until(() => Status.tackled);
 			Assert.DoesNotContain("actionLines", Session.Do("wait 0.2\nscreen"));
 		}
 	}
@@ -245,8 +256,7 @@ public class PlayTests
 	{
 		Play("1_2");
 		PlayerStats back = Players[1];
-		while(back.transform.position.z > -15.6f)
-			Session.Do("wait 0.1");
+		Until(() => back.transform.position.z <= -15.6f);
 		Assert.False(Status.failed || Status.tackled);
 		Session.Do("wait 1");
 		Assert.True(back.transform.position.z > -16);
