@@ -50,10 +50,10 @@ public static partial class Scenes
 		LoadCycle cycle = self.gameObject.AddComponent<LoadCycle>();
 		cycle.self = self;
 		cycle.splash = Build.Gui("splash", 280, 120, 400, 400);
-		cycle.loadStats = Build.Gui("loadStats", 180, 420, 600, 160);
-		cycle.rankText = Build.Text("rankText", 420, 540);
-		cycle.starText = Build.Text("starText", 240, 540);
-		cycle.star = Build.Gui("star", -106, 500, 48, 48);
+		cycle.loadStats = Build.Gui("loadStats", 180, 420, 600, 160, false);
+		cycle.rankText = Build.Text("rankText", 420, 540, "", false);
+		cycle.starText = Build.Text("starText", 240, 540, "", false);
+		cycle.star = Build.Gui("star", -106, 500, 48, 48, false);
 		cycle.star.transform.position = new Vector3(0.25f, 0, 0);
 		for(int i = 0; i < 6; i++)
 			Build.Obj("TrophySocket" + i, new Vector3(-5 + 2 * i, 0, 0));
