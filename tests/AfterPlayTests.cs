@@ -165,6 +165,11 @@ public class AfterPlayTests
 		Assert.Matches("moneyText .* \"EARNED \\$ [1-9]\"\n", earned);
 		Assert.Matches("moneyText .* \"TOTAL \\$ 310\"\n", Session.Do("wait 3\nscreen"));
 		Assert.Equal("0_0 0 310", Prefs("LastPlay", "failed", "currentCash"));
+		Session.Do("tap 220 195");
+		Assert.Matches("tutorial .* 0_1\n", Until("0_0"));
+		Session.Do(Slides);
+		Tackle();
+		Assert.Matches("moneyText .* \"TOTAL \\$ 320\"\n", Session.Do("wait 6\nscreen"));
 		Session.Do("tap 740 195");
 		Assert.Matches("tutorial .* 1_1\n", Until("0_1"));
 	}
@@ -186,6 +191,7 @@ public class AfterPlayTests
 		Assert.Contains("Back_Practice_Fail", failed);
 		Assert.Matches("moneyText .* \"EARNED \\$0\"\n", failed);
 		Assert.DoesNotContain("btnNext", failed);
+		Assert.Matches("game0 +39 +32 +114 +111", Session.Do("tap 480 195\nwait 2\nscreen"));
 	}
 }
 
