@@ -12,14 +12,6 @@ public class AfterPlayTests
 	const string ToPractice = "wait 2\ntap 480 75\nwait 1\n";
 	const string Slides = "wait 0.1\ntap 850 75\ntap 850 75\n";
 
-	/// <summary>A fresh phone, with the game's statics as a new process has them (an earlier test may
-	/// have left a practice tutorial up, which pauses every later play).</summary>
-	internal static string Start(string commands = "")
-	{
-		GameController.paused = false;
-		return Session.Start(commands);
-	}
-
 	static CharacterStatus Status { get { return GameObject.FindWithTag("character").GetComponent<CharacterStatus>(); } }
 
 	static Vector3 Carrier()
@@ -74,7 +66,7 @@ public class AfterPlayTests
 	[Fact]
 	public void ALostPlaySavesOnlyFailureAWonPlaySavesItsScoreAndUnlocksTheNext()
 	{
-		Start(ToGame1Play1 + "wait 0.2\n" + Launch);
+		Session.Start(ToGame1Play1 + "wait 0.2\n" + Launch);
 		Until("AnnouncerScene");
 		Assert.Equal("1_0 1 0 -1", Prefs("LastPlay", "failed", "Star_Count", "play_1_1"));
 		Session.Do("tap 220 85");
@@ -92,7 +84,7 @@ public class AfterPlayTests
 	[Fact]
 	public void AfterAPlayTheLoadScreenShowsStarsRankAndTrophiesOtherwiseThePlainSplash()
 	{
-		Start(ToGame1Play1);
+		Session.Start(ToGame1Play1);
 		PlayerPrefs.SetInt("Star_Count", 250);
 		Tackle();
 		string load = Until("Load");
@@ -118,7 +110,7 @@ public class AfterPlayTests
 	[Fact]
 	public void ResultsShowThePlayCountTheCashUpOnceAndLeadToTheNextPlayOrTheLobby()
 	{
-		Start(ToGame1Play1);
+		Session.Start(ToGame1Play1);
 		Tackle();
 		string shown = Until("AnnouncerScene") + Session.Do("wait 0.5\nscreen");
 		Assert.Contains("\"GAME 1  /  QT1  /  PLAY 1\"", shown);
@@ -149,7 +141,7 @@ public class AfterPlayTests
 	[Fact]
 	public void PracticeSlidesHoldThePlayUntilStartAndTheResultScreenPaysTen()
 	{
-		string slide = Start(ToPractice + "tap 295 505\nwait 2\nscreen");
+		string slide = Session.Start(ToPractice + "tap 295 505\nwait 2\nscreen");
 		Assert.Matches("tutorial .* 0_1\n", slide);
 		Assert.Matches("btnStart .* next\n", slide);
 		Assert.InRange(Time.timeSinceLevelLoad, 0, 0.05f);
@@ -177,7 +169,7 @@ public class AfterPlayTests
 	[Fact]
 	public void PracticePlaySixPassesOnlyWithASpecialTackleAndFinishingItCompletesPractice()
 	{
-		Start(ToPractice);
+		Session.Start(ToPractice);
 		PlayerPrefs.SetInt("currentCash", 1234000);
 		Session.Do("tap 425 415\n" + Slides);
 		Tackle(true);
@@ -211,7 +203,7 @@ public class AfterPlayRuleTests
 	[Fact]
 	public void StarsRiseOnlyByTheImprovementOnThePlaysBest()
 	{
-		AfterPlayTests.Start("wait 2");
+		Session.Start("wait 2");
 		PlayerPrefs.SetInt("play_1_0", 3);
 		PlayerPrefs.SetInt("Star_Count", 10);
 		Host.LoadScene("1_0");
@@ -229,7 +221,7 @@ public class AfterPlayRuleTests
 	[Fact]
 	public void TheLastPlayOfAGameUnlocksTheNextGameAndNextReturnsToTheLobbyWithTheCompletionToast()
 	{
-		AfterPlayTests.Start("wait 2");
+		Session.Start("wait 2");
 		PlayerPrefs.SetInt("play_1_19", 0);
 		Host.LoadScene("1_19");
 		AfterPlayTests.Tackle();
@@ -243,7 +235,7 @@ public class AfterPlayRuleTests
 	[Fact]
 	public void ResultsTellTheQuarterAndPlayAndShowNextAfterAFailureOnlyWithAnEarlierStar()
 	{
-		AfterPlayTests.Start("wait 2");
+		Session.Start("wait 2");
 		string q1 = Results("1_4", 1, 0, 0);
 		Assert.Contains("\"GAME 1  /  QT1  /  PLAY 5\"", q1);
 		Assert.Contains("Back_PlayFailed", q1);
@@ -257,7 +249,7 @@ public class AfterPlayRuleTests
 	[Fact]
 	public void ResultsShowTimeAsMinutesSecondsHundredthsAndCashFromAMillionInMillions()
 	{
-		AfterPlayTests.Start("wait 2");
+		Session.Start("wait 2");
 		PlayerPrefs.SetFloat("time", 75.5f);
 		PlayerPrefs.SetInt("currentCash", 1234000);
 		string earned = Results("3_19", 0, 4, 0, "wait 1.5");
@@ -271,7 +263,7 @@ public class AfterPlayRuleTests
 	[Fact]
 	public void RankStarsFollowTheTimeAndYardsBands()
 	{
-		AfterPlayTests.Start("wait 2");
+		Session.Start("wait 2");
 		Host.LoadScene("1_0");
 		Session.Do("wait 0.1");
 		ScoreOverlord score = GameObject.Find("Overseer").GetComponent<ScoreOverlord>();

@@ -10,14 +10,6 @@ public class PlayTests
 {
 	const string Launch = "swipe 480 150 480 20";
 
-	/// <summary>A fresh phone starts with the game's statics cleared; a play left paused (or a
-	/// practice tutorial left up) by an earlier test in this process would freeze this one.</summary>
-	public PlayTests()
-	{
-		GameController.paused = false;
-		CharacterStatus.specialTackled = false;
-	}
-
 	/// <summary>Reaches the lobby (which picks the heavy player), then loads the play directly.</summary>
 	static void Play(string scene, string combinedBonus = null)
 	{

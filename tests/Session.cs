@@ -8,8 +8,12 @@ using UnityEngine;
 /// </summary>
 static class Session
 {
+	/// <summary>A fresh phone, with the game's statics as a new process has them.</summary>
 	public static string Start(string commands = "")
 	{
+		GameController.paused = false;
+		CharacterStatus.specialTackled = false;
+		CameraMover.shelfIndex = 6;
 		string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".txt");
 		Phone.Start(960, 640, prefs);
 		return Do(commands);

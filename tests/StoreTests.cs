@@ -10,11 +10,6 @@ public class StoreTests
 	const string Buy = "tap 850 50\nwait 0.2\n", Preview = "tap 650 50\nwait 0.2\n", Cancel = "tap 70 605\nwait 0.5\n";
 	const string Next = "swipe 600 300 400 300\nwait 1\n", Down = "swipe 600 250 600 450\nwait 1\n";
 
-	public StoreTests()
-	{
-		CameraMover.shelfIndex = 6;   // a fresh program's static: each test is a new start of the phone
-	}
-
 	// From the start through the lobby: a left swipe there goes to the equipment side, which opens the store.
 	static string Open(string commands = "")
 	{
