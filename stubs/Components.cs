@@ -85,10 +85,11 @@ namespace UnityEngine
         }
     }
 
+    // Placeholder art has no pixels: every texture counts as 64x64.
     public class Texture : Object
     {
-        public int width { get; internal set; } = 64;
-        public int height { get; internal set; } = 64;
+        public int width { get { return 64; } }
+        public int height { get { return 64; } }
     }
 
     public sealed class Material : Object

@@ -15,12 +15,7 @@ namespace UnityEngine
         public static void RegisterPrefab(string path, Func<GameObject> build) { Engine.prefabBuilders[path] = build; Engine.prefabs.Remove(path); }
         public static void SetScreen(int w, int h) { Screen.w = w; Screen.h = h; }
         public static string PrefsFile { get { return PlayerPrefs.File; } set { PlayerPrefs.File = value; } }
-        public static string ResourcesRoot
-        {
-            get { return Engine.resourcesRoot; }
-            set { Engine.resourcesRoot = value; Engine.assets.Clear(); }
-        }
-        public static float FrameTime { get; set; } = 0.02f;
+        public static float FrameTime { get; } = 0.02f;
         public static bool QuitRequested { get; internal set; }
 
         // Queued for the next Step; deltaPosition is measured from the finger's previous touch.
@@ -31,7 +26,7 @@ namespace UnityEngine
         // Loads the scene now, as a LoadLevel does at the end of a frame.
         public static void LoadScene(string name) { Engine.LoadLevel(name); }
 
-        // Forgets everything but the settings (screen, PrefsFile, ResourcesRoot, FrameTime).
+        // Forgets everything but the settings (screen, PrefsFile).
         public static void Reset()
         {
             Engine.Reset();
@@ -57,7 +52,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-        internal static string resourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string resourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -419,32 +414,14 @@ namespace UnityEngine
             if (assets.TryGetValue(file, out var a)) return a;
             switch (Path.GetExtension(file).ToLowerInvariant())
             {
-                case ".png": case ".jpg": case ".jpeg": a = LoadTexture(file); break;
+                case ".png": a = new Texture(); break;
                 case ".mat": a = new Material(); break;
-                case ".wav": case ".mp3": case ".ogg": a = new AudioClip(); break;
-                case ".ttf": case ".otf": a = new Font(); break;
+                case ".wav": a = new AudioClip(); break;
+                case ".ttf": a = new Font(); break;
                 default: return null;
             }
             a.name = Path.GetFileNameWithoutExtension(file);
             return assets[file] = a;
-        }
-
-        // Size from a PNG header, or from text "WxH" in the file; else 64x64.
-        static Texture LoadTexture(string file)
-        {
-            var t = new Texture();
-            byte[] b = File.ReadAllBytes(file);
-            if (b.Length >= 24 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G')
-            {
-                t.width = b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19];
-                t.height = b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23];
-            }
-            else
-            {
-                var parts = System.Text.Encoding.ASCII.GetString(b).Trim().Split('x');
-                if (parts.Length == 2 && int.TryParse(parts[0], out int w) && int.TryParse(parts[1], out int h)) { t.width = w; t.height = h; }
-            }
-            return t;
         }
     }
 }

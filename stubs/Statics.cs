@@ -198,7 +198,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        // A host-registered prefab first, else a placeholder art file under Host.ResourcesRoot, else null.
+        // A host-registered prefab first, else a placeholder art file under Resources/ beside the program, else null.
         public static Object Load(string path) { return Load(path, null); }
         public static Object Load(string path, Type type)
         {
