@@ -134,7 +134,6 @@ namespace UnityEngine
                 if (own == null && shared != null) { own = shared.Copy(); shared = own; }
                 return own;
             }
-            set { own = value; shared = value; }
         }
         internal override void OnCloned() { own = null; }
     }
@@ -144,11 +143,7 @@ namespace UnityEngine
         Material[] mats = new Material[0];
         bool[] own = new bool[0];
 
-        public Material sharedMaterial
-        {
-            get { return mats.Length > 0 ? mats[0] : null; }
-            set { SetSlot(0, value, false); }
-        }
+        public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } }
 
         // The renderer's own copy ("X (Instance)"), made from the shared material on first get.
         public Material material
@@ -201,7 +196,6 @@ namespace UnityEngine
     // An axis-aligned box in the object's local space.
     public sealed class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
         // Distance along the ray to the entry point, or -1.
@@ -210,7 +204,7 @@ namespace UnityEngine
             worldPoint = default;
             Vector3 o = transform.InverseTransformPoint(ray.origin);
             Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
-            Vector3 min = center - size / 2, max = center + size / 2;
+            Vector3 min = size / -2, max = size / 2;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, mins = { min.x, min.y, min.z }, maxs = { max.x, max.y, max.z };
             for (int i = 0; i < 3; i++)
@@ -233,11 +227,10 @@ namespace UnityEngine
 
     public sealed class Rigidbody : Component
     {
-        internal Vector3 force;   // sum of the forces added; nothing is simulated
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public bool freezeRotation { get; set; }
-        public void AddForce(Vector3 f) { force += f; }
+        public void AddForce(Vector3 f) { }   // nothing is simulated
     }
 
     public enum WrapMode { Once = 1, Loop = 2, ClampForever = 8 }
@@ -245,21 +238,20 @@ namespace UnityEngine
 
     public sealed class Animation : Behaviour
     {
-        internal string clip, queued;   // the clip last played and the one queued after it
+        internal string clip;   // the clip last played
         double playedAt;
         public WrapMode wrapMode { get; set; } = WrapMode.Once;
 
         // Nothing is played: a Once clip counts as playing for one second of game time, others for ever.
         public bool isPlaying { get { return clip != null && (wrapMode != WrapMode.Once || !Time.Reached(playedAt + 1)); } }
 
-        public void Play(string animation) { clip = animation; queued = null; playedAt = Time.now; }
+        public void Play(string animation) { clip = animation; playedAt = Time.now; }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void CrossFadeQueued(string animation, float fadeLength, QueueMode mode) { queued = animation; }
+        public void CrossFadeQueued(string animation, float fadeLength, QueueMode mode) { }
     }
 
     public sealed class AudioSource : Behaviour
     {
-        internal AudioClip lastPlayed;   // the clip last started by Play or PlayOneShot
         bool playing;
         double endsAt;
         public AudioClip clip { get; set; }
@@ -269,9 +261,9 @@ namespace UnityEngine
         // Nothing is heard: a clip counts as playing for one second of real (unscaled) time, unless looping.
         public bool isPlaying { get { return playing && (loop || Time.realTime + 1e-6 < endsAt); } }
 
-        public void Play() { playing = clip != null; endsAt = Time.realTime + 1; lastPlayed = clip; }
+        public void Play() { playing = clip != null; endsAt = Time.realTime + 1; }
         public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip c) { lastPlayed = c; }
+        public void PlayOneShot(AudioClip c) { }
     }
 
     public sealed class ParticleEmitter : Component

@@ -45,7 +45,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !Dead(o); }
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
-        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
@@ -206,7 +205,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public Vector3 forward { get { return Quaternion.Rotate(rotation, Vector3.forward); } }
         public Vector3 right { get { return Quaternion.Rotate(rotation, Vector3.right); } }
-        internal IEnumerable<Transform> Children { get { return children; } }
 
         internal Vector3 TransformPoint(Vector3 p)
         {

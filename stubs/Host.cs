@@ -19,7 +19,7 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
 
         // Queued for the next Step; deltaPosition is measured from the finger's previous touch.
-        public static void Touch(TouchPhase phase, Vector2 position, int fingerId = 0) { Input.Queue(phase, position, fingerId); }
+        public static void Touch(TouchPhase phase, Vector2 position) { Input.Queue(phase, position); }
 
         public static void Step() { Engine.Step(FrameTime); }
 

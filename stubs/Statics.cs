@@ -49,12 +49,11 @@ namespace UnityEngine
 
     public struct Touch
     {
-        internal int fingerId;
         TouchPhase ph;
         Vector2 pos, delta;
-        internal Touch(int fingerId, TouchPhase phase, Vector2 position, Vector2 deltaPosition)
+        internal Touch(TouchPhase phase, Vector2 position, Vector2 deltaPosition)
         {
-            this.fingerId = fingerId; ph = phase; pos = position; delta = deltaPosition;
+            ph = phase; pos = position; delta = deltaPosition;
         }
         public TouchPhase phase { get { return ph; } }
         public Vector2 position { get { return pos; } }
@@ -64,20 +63,19 @@ namespace UnityEngine
     public static class Input
     {
         static List<Touch> current = new List<Touch>(), queued = new List<Touch>();
-        static readonly Dictionary<int, Vector2> lastPos = new Dictionary<int, Vector2>();
+        static Vector2 lastPos;
 
         public static int touchCount { get { return current.Count; } }
         public static Touch GetTouch(int index) { return current[index]; }
 
-        internal static void Queue(TouchPhase phase, Vector2 position, int fingerId)
+        internal static void Queue(TouchPhase phase, Vector2 position)
         {
-            Vector2 delta = phase != TouchPhase.Began && lastPos.TryGetValue(fingerId, out var last) ? position - last : new Vector2(0, 0);
-            if (phase == TouchPhase.Ended) lastPos.Remove(fingerId); else lastPos[fingerId] = position;
-            queued.Add(new Touch(fingerId, phase, position, delta));
+            queued.Add(new Touch(phase, position, phase != TouchPhase.Began ? position - lastPos : new Vector2(0, 0)));
+            lastPos = position;
         }
 
         internal static void BeginFrame() { current = queued; queued = new List<Touch>(); }
-        internal static void Reset() { current.Clear(); queued.Clear(); lastPos.Clear(); }
+        internal static void Reset() { current.Clear(); queued.Clear(); }
     }
 
     public static class Screen
@@ -97,7 +95,7 @@ namespace UnityEngine
     }
 
     // Kept in memory and written to Host.PrefsFile (when set) on every change and on Save:
-    // one "i:key=3", "f:key=1.5" or "s:key=text" line per key, with \\, \n, \r (and = in keys) escaped.
+    // one "i:key=3", "f:key=1.5" or "s:key=text" line per key (no key or value the game writes holds = or a line break).
     public static class PlayerPrefs
     {
         static Dictionary<string, object> data;
@@ -116,51 +114,15 @@ namespace UnityEngine
                 foreach (var line in System.IO.File.ReadAllLines(file))
                 {
                     if (line.Length < 3 || line[1] != ':') continue;
-                    int eq = FindSeparator(line);
+                    int eq = line.IndexOf('=', 2);
                     if (eq < 0) continue;
-                    string key = Unescape(line.Substring(2, eq - 2)), text = Unescape(line.Substring(eq + 1));
+                    string key = line.Substring(2, eq - 2), text = line.Substring(eq + 1);
                     if (line[0] == 'i' && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) data[key] = i;
                     else if (line[0] == 'f' && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) data[key] = f;
                     else if (line[0] == 's') data[key] = text;
                 }
                 return data;
             }
-        }
-
-        static int FindSeparator(string line)
-        {
-            for (int i = 2; i < line.Length; i++)
-            {
-                if (line[i] == '\\') i++;
-                else if (line[i] == '=') return i;
-            }
-            return -1;
-        }
-
-        static string Escape(string s, bool key)
-        {
-            var sb = new StringBuilder();
-            foreach (char c in s)
-            {
-                if (c == '\\') sb.Append("\\\\");
-                else if (c == '\n') sb.Append("\\n");
-                else if (c == '\r') sb.Append("\\r");
-                else if (c == '=' && key) sb.Append("\\=");
-                else sb.Append(c);
-            }
-            return sb.ToString();
-        }
-
-        static string Unescape(string s)
-        {
-            var sb = new StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                if (s[i] != '\\' || i + 1 == s.Length) { sb.Append(s[i]); continue; }
-                char c = s[++i];
-                sb.Append(c == 'n' ? '\n' : c == 'r' ? '\r' : c);
-            }
-            return sb.ToString();
         }
 
         internal static string Format(object v)
@@ -188,7 +150,7 @@ namespace UnityEngine
             foreach (var kv in data)
             {
                 char type = kv.Value is int ? 'i' : kv.Value is float ? 'f' : 's';
-                sb.Append(type).Append(':').Append(Escape(kv.Key, true)).Append('=').Append(Escape(Format(kv.Value), false)).Append('\n');
+                sb.Append(type).Append(':').Append(kv.Key).Append('=').Append(Format(kv.Value)).Append('\n');
             }
             string dir = Path.GetDirectoryName(Path.GetFullPath(file));
             if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
