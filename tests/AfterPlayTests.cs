@@ -64,24 +64,6 @@ public class AfterPlayTests
 	}
 
 	[Fact]
-	public void ALostPlaySavesOnlyFailureAWonPlaySavesItsScoreAndUnlocksTheNext()
-	{
-		Session.Start(ToGame1Play1 + "wait 0.2\n" + Launch);
-		Until("AnnouncerScene");
-		Assert.Equal("1_0 1 0 -1", Prefs("LastPlay", "failed", "Star_Count", "play_1_1"));
-		Session.Do("tap 220 85");
-		Until("1_0");
-		Tackle();
-		float t = 0;
-		while(Application.loadedLevelName == "1_0") {
-			t = Time.timeSinceLevelLoad;
-			Session.Do("wait 0.02");
-		}
-		Assert.InRange(PlayerPrefs.GetFloat("time"), t - 5, t - 4.97f);
-		Assert.Equal("1_0 0 B 0 2 2 2 0", Prefs("LastPlay", "failed", "style", "yards", "rank", "Star_Count", "play_1_0", "play_1_1"));
-	}
-
-	[Fact]
 	public void AfterAPlayTheLoadScreenShowsStarsRankAndTrophiesOtherwiseThePlainSplash()
 	{
 		Session.Start(ToGame1Play1);

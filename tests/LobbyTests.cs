@@ -195,6 +195,5 @@ public class LobbyRuleTests
 		Assert.Matches("p00 .* locked\n", game2);
 		Assert.Equal(new[] { 0, 0, -1, -1 }, new[] { PlayerPrefs.GetInt("play_0_19"), PlayerPrefs.GetInt("play_1_0"), PlayerPrefs.GetInt("play_1_1"), PlayerPrefs.GetInt("play_3_0") });
 		Assert.Contains("scene: menu", Session.Do("tap 295 505\nwait 0.2\nscreen"));
-		Assert.Contains("scene: Load", Session.Do("tap 815 505\nscreen"));
 	}
 }

@@ -5,7 +5,7 @@ using Xunit;
 // A play through the example's scenes: 1_0 the run, 1_1 the passing play, 1_2 the pass and grapple.
 // The defender stands at (0,0,-10) and shows at about (480,181); a drag from 480 150 down to 480 20
 // aims him straight up the field. Pause is at 40 600, replay at 920 600; in the options overlay
-// Select is at 590 200 and Menu at 370 200.
+// Select is at 590 200, Menu at 370 200 and sound at 590 405.
 public class PlayTests
 {
 	const string Launch = "swipe 480 150 480 20";
@@ -156,7 +156,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void ReachingTheCarrierTacklesHimAndTheWinGoesToScoring()
+	public void ReachingTheCarrierTacklesHimAndTheWinSavesItsScoreAndUnlocksTheNext()
 	{
 		Play("1_0");
 		Session.Do("wait 5.1\n" + Launch);
@@ -164,9 +164,15 @@ public class PlayTests
 		Assert.True(DistanceTo(Players[0]) < 1.5f);
 		Assert.DoesNotContain("GUI_Ingame", Session.Do("wait 0.3\nscreen"));
 		Assert.Equal(1f, Time.timeScale);
-		Scored("wait 3");
-		Assert.Equal("1_0 0", PlayerPrefs.GetString("LastPlay") + " " + PlayerPrefs.GetInt("failed"));
-		Assert.Equal(0, PlayerPrefs.GetInt("play_1_1"));
+		float t = 0;
+		Until(() => {
+			if(Application.loadedLevelName != "1_0")
+				return true;
+			t = Time.timeSinceLevelLoad;
+			return false;
+		});
+		Assert.InRange(PlayerPrefs.GetFloat("time"), t - 5, t - 4.97f);
+		Assert.Equal("1_0 0 B 0 2 2 2 0", AfterPlayTests.Prefs("LastPlay", "failed", "style", "yards", "rank", "Star_Count", "play_1_0", "play_1_1"));
 	}
 
 	[Fact]
@@ -189,7 +195,8 @@ public class PlayTests
 	[Fact]
 	public void OnlyATapAfterTheLaunchAndWithinASecondOfContactCountsAsSpecial()
 	{
-		foreach(string early in new[] { "tap 480 400\nwait 5.1\n" + Launch, "wait 5.1\n" + Launch + "\ntap 480 400" }) {
+		// Launched 7.6 s in, the defender meets the carrier 0.85 s later: a tap just before the launch is within the second.
+		foreach(string early in new[] { "wait 7.6\ntap 480 400\n" + Launch, "wait 5.1\n" + Launch + "\ntap 480 400" }) {
 			Play("1_0");
 			Session.Do(early);
 			Until(() => Status.tackled);
@@ -207,7 +214,7 @@ public class PlayTests
 		float z = Defender.transform.position.z;
 		Assert.InRange(z, 0, 0.5f);
 		Scored("wait 3.2");
-		Assert.Equal(1, PlayerPrefs.GetInt("failed"));
+		Assert.Equal("1 0 -1", AfterPlayTests.Prefs("failed", "Star_Count", "play_1_1"));
 	}
 
 	[Fact]
@@ -259,7 +266,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void PauseOpensTheOptionsAndFreezesSelectResumesMenuGoesToTheLobby()
+	public void PauseOpensTheOptionsAndFreezesSoundTogglesSelectResumesMenuGoesToTheLobby()
 	{
 		Play("1_0");
 		Transform back = Players[0].transform;
@@ -269,6 +276,9 @@ public class PlayTests
 		float z = back.position.z;
 		Session.Do("wait 1");
 		Assert.Equal(z, back.position.z);
+		Assert.Matches("BtnSFX .* off\n", Session.Do("tap 590 405\nwait 0.4\nscreen"));
+		Assert.Equal("off", PlayerPrefs.GetString("sfxOn"));
+		Assert.True(Camera.main.GetComponent<SoundManager>().crowd.mute);
 		string resumed = Session.Do("tap 590 200\nwait 0.6\nscreen");
 		Assert.Contains("btnPause", resumed);
 		Assert.DoesNotContain("BtnSelect", resumed);

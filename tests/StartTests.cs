@@ -1,11 +1,24 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class StartTests
 {
 	[Fact]
-	public void IntroGoesThroughLoadToTheLobby()
+	public void IntroPlaysTheMovieThenGoesThroughLoadToTheLobby()
 	{
-		string screen = Session.Start("wait 2\nscreen");
+		TextWriter err = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try {
+			Assert.Contains("scene: intro", Session.Start("screen"));
+			Assert.Contains("scene: Load", Session.Do("wait 0.04\nscreen"));
+			Assert.Contains("[phone] play movie 3x2.mp4", log.ToString());
+		}
+		finally {
+			Console.SetError(err);
+		}
+		string screen = Session.Do("wait 2\nscreen");
 		Assert.Contains("scene: menu", screen);
 		Assert.Contains("\"$ 300\"", screen);
 		foreach(string button in new[] { "btnPlay", "btnSettings", "carrotL", "carrotR" })

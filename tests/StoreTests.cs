@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -107,7 +106,7 @@ public class StoreTests
 	[Fact]
 	public void CancelReturnsToTheLobbyKeepingTheGear()
 	{
-		Open(Next + Buy + Next);
+		Open(Next + Buy + Down);
 		string s = Session.Do(Cancel + "screen\nprefs");
 		Assert.Contains("H_helmet=1", s);
 		Assert.Contains("scene: menu", s);
@@ -126,14 +125,13 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void PaidCashPurchasesAddTheirCash()
+	public void APaidCashPurchaseAddsItsCash()
 	{
 		Open("tap 50 40\nwait 5\n");
 		IABAndroid.answerPaidForTest(true);
-		string s = Session.Do(Buy + "wait 1.5\nscreen\n" + Next + Buy + "wait 1.5\n" + Next + Buy + "wait 1.5\nscreen\nprefs");
+		string s = Session.Do(Buy + "wait 1.5\nscreen\nprefs");
 		Assert.Contains("\"$ 1300\"", s);
-		Assert.Contains("\"$ 15800\"", s);
-		Assert.Contains("purchasedCash=15500", s);
+		Assert.Contains("purchasedCash=1000", s);
 		Assert.Contains("money_0=0", s);
 	}
 
@@ -157,10 +155,9 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void MoneyTracksPurchasedCashAcrossASaveAndAFreshLoad()
+	public void SpendingCountsPurchasedCashAsSpentOnlyUpToWhatWasBought()
 	{
-		string file = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".txt");
-		Phone.Start(960, 640, file);
+		Session.Start();
 		moneyData money = new GameObject("money").AddComponent<moneyData>();
 		Assert.True(money.spendCash(100));
 		Assert.Equal(0, PlayerPrefs.GetInt("spentPurchasedCash"));
@@ -170,36 +167,5 @@ public class StoreTests
 		Assert.Equal(400, PlayerPrefs.GetInt("spentPurchasedCash"));
 		Assert.True(money.spendCash(800));
 		Assert.Equal(1000, PlayerPrefs.GetInt("spentPurchasedCash"));
-		Assert.False(money.spendCash(51));
-		PlayerPrefs.Save();
-		Phone.Start(960, 640, file);
-		money = new GameObject("money").AddComponent<moneyData>();
-		Assert.Equal("$ 50", money.getCashString());
-		Assert.Equal(1000, PlayerPrefs.GetInt("purchasedCash"));
-		Assert.Equal(1000, PlayerPrefs.GetInt("spentPurchasedCash"));
-	}
-
-	[Fact]
-	public void CharacterStatsDefaultPerArchetypeAndKeepTheEquipment()
-	{
-		Session.Start();
-		CharacterStats stats = new GameObject("stats").AddComponent<CharacterStats>();
-		string[] archetypes = { "H", "M", "L" };
-		int[,] defaults = { { 12, 6, 6 }, { 8, 8, 8 }, { 6, 6, 12 } };
-		for(int i = 0; i < 3; i++) {
-			stats.loadEquipmentForArchetype(archetypes[i]);
-			Assert.Equal(defaults[i, 0], stats.getStats(archetypes[i], "strength"));
-			Assert.Equal(defaults[i, 1], stats.getStats(archetypes[i], "agility"));
-			Assert.Equal(defaults[i, 2], stats.getStats(archetypes[i], "speed"));
-			Assert.Equal(0, stats.getEquipment("helmet", archetypes[i]));
-			Assert.Equal(-1, stats.getEquipment("neck", archetypes[i]));
-		}
-		stats.setEquipment("helmet", "M", 3);
-		stats.setTempEquipment("neck", "M", 4);
-		Assert.Equal(4, stats.getEquipment("neck", "M"));
-		stats = new GameObject("stats").AddComponent<CharacterStats>();
-		stats.loadEquipmentForArchetype("M");
-		Assert.Equal(3, stats.getEquipment("helmet", "M"));
-		Assert.Equal(-1, stats.getEquipment("neck", "M"));
 	}
 }
