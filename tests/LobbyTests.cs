@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -19,16 +17,9 @@ public class LobbyTests
 	/// <summary>Runs the commands and reports whether the scene was asked to load (it loads, or is logged unregistered).</summary>
 	static bool Asked(string level, string commands)
 	{
-		TextWriter err = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try {
-			string screen = Session.Do(commands + "\nscreen");
-			return screen.Contains("scene: " + level + "\n") || log.ToString().Contains("Level '" + level + "'");
-		}
-		finally {
-			Console.SetError(err);
-		}
+		string screen = null;
+		string log = Session.Logged(() => screen = Session.Do(commands + "\nscreen"));
+		return screen.Contains("scene: " + level + "\n") || log.Contains("Level '" + level + "'");
 	}
 
 	[Fact]

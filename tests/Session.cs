@@ -19,6 +19,21 @@ static class Session
 		return Do(commands);
 	}
 
+	/// <summary>Runs the action and returns what the scripts logged meanwhile.</summary>
+	public static string Logged(System.Action run)
+	{
+		TextWriter err = System.Console.Error;
+		StringWriter log = new StringWriter();
+		System.Console.SetError(log);
+		try {
+			run();
+		}
+		finally {
+			System.Console.SetError(err);
+		}
+		return log.ToString();
+	}
+
 	/// <summary>Runs the commands (one a line) and returns what they print.</summary>
 	public static string Do(string commands)
 	{

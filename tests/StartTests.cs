@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Xunit;
 
 public class StartTests
@@ -7,17 +5,11 @@ public class StartTests
 	[Fact]
 	public void IntroPlaysTheMovieThenGoesThroughLoadToTheLobby()
 	{
-		TextWriter err = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try {
+		string log = Session.Logged(() => {
 			Assert.Contains("scene: intro", Session.Start("screen"));
 			Assert.Contains("scene: Load", Session.Do("wait 0.04\nscreen"));
-			Assert.Contains("[phone] play movie 3x2.mp4", log.ToString());
-		}
-		finally {
-			Console.SetError(err);
-		}
+		});
+		Assert.Contains("[phone] play movie 3x2.mp4", log);
 		string screen = Session.Do("wait 2\nscreen");
 		Assert.Contains("scene: menu", screen);
 		Assert.Contains("\"$ 300\"", screen);
