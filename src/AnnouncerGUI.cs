@@ -125,7 +125,7 @@ public class AnnouncerGUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Also credits the cash, once per screen, guarded by added.
+	/// Also credits the cash after a successful play, once per screen, guarded by added.
 	/// </summary>
 	int calculateEarned () {
 
@@ -133,7 +133,7 @@ public class AnnouncerGUI : MonoBehaviour {
 		// Example: game 2, play 20, rank 3 gives 2 * 0.5 * 75 + 10 = 85.
 		earned = gameNumberInt*score*(rank*25) + 10f;
 
-		if (!added) {
+		if (!added && failed == 0) {
 			moneyInfo.addCash((int)earned);
 			added = true;
 		}

@@ -41,10 +41,10 @@ public class AnnouncerHandler : MonoBehaviour {
 			
 			current = RandomRange(1,11);
 			
-			// A roll of 6 recurses to play another reaction, but this call then carries on and
-			// plays 6 as well.
+			// A roll of 6 recurses to play another reaction instead.
 			if (current==6) {
 				PlayAnnouncers(0);
+				return;
 			}
 			
 			announcerS.animation.Play((current+18).ToString());
@@ -65,8 +65,8 @@ public class AnnouncerHandler : MonoBehaviour {
 	}
 
 	void toIdle () {
-		// Queued with PlayNow so idle follows the reaction clip.
-		announcerS.animation.CrossFadeQueued("idle", .5f, QueueMode.PlayNow);
-		announcerF.animation.CrossFadeQueued("idle", .5f, QueueMode.PlayNow);		
+		// Queued with CompleteOthers so idle follows the reaction clip.
+		announcerS.animation.CrossFadeQueued("idle", .5f, QueueMode.CompleteOthers);
+		announcerF.animation.CrossFadeQueued("idle", .5f, QueueMode.CompleteOthers);		
 	}
 }

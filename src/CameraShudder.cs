@@ -13,7 +13,7 @@ public class CameraShudder : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(GameController.paused){
-			Destroy(gameObject);
+			Destroy(this);
 		}
 		// Each axis gets a random step of -0.10 to 0.10 units, doubled below, so the camera moves
 		// up to 0.2 per frame.

@@ -120,12 +120,10 @@ public class CharacterMovement : MonoBehaviour {
 		{
 			speedModifier = gameObject.GetComponent<ArrowHandler>().getSpeedMod();
 			actualSpeed = (float) Mathf.Abs(baseSpeed + speed + speedModifier*5);
-			// currentSpeed is taken before the clamp. The clamped actualSpeed only applies after a
-			// stumble recovery.
-			currentSpeed = actualSpeed;
 			if(actualSpeed > 7){
 				actualSpeed = 7;
 			}
+			currentSpeed = actualSpeed;
 			launched = true;
 			return true;
 		}

@@ -41,7 +41,7 @@ public class CharacterSocketHandler : MonoBehaviour {
 				break;
 			case "M":
 				rShoulderItem.localScale = new Vector3(-1,1,1);
-				rShoulderItem.position = rShoulderSocket.position + new Vector3(-0.1f,0,0.02f); 
+				rShoulderItem.position = rShoulderSocket.position + new Vector3(-0.1f,-0.05f,0.02f); 
 				break;
 			case "L":
 				// Light pads are also shrunk to 80% along with the mirroring.

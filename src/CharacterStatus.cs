@@ -277,9 +277,11 @@ public class CharacterStatus : MonoBehaviour {
 
             if (specialTackle) {
                 mover.MoveToward(ballCarrier);
-                // Runs every frame after 0.12 seconds until the delay check, so the time scale
-                // keeps falling by 0.4 per frame until it resets to 1.
-                Time.timeScale -= 0.4f;
+                // Runs every frame after 0.12 seconds until the delay check: the time scale falls
+                // by 0.4 per frame while it stays above zero, until it resets to 1.
+                if (Time.timeScale > 0.4f) {
+                    Time.timeScale -= 0.4f;
+                }
                 actionAlpha.a+=-6 * Time.deltaTime;
                 inGameActionLines.color = actionAlpha;
             }
@@ -374,12 +376,12 @@ public class CharacterStatus : MonoBehaviour {
     }
 
     /// <summary>
-    /// Players are added every frame they are close, and the list is never cleared, so one player
-    /// can be present many times.
+    /// The list is refilled every frame with the players close by.
     /// </summary>
     void proximityChecker () {
         float disDeez = 1.5f;
 
+        playersInProximity.Clear();
         foreach (PlayerStats currentPlayer in players) {
 
             if (Vector3.Distance(currentPlayer.transform.position, transform.position) < disDeez) {

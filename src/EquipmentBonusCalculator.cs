@@ -10,6 +10,7 @@ public class equipmentBonusCalculator : MonoBehaviour {
 	private CameraMover shelves;
 
 	public void setCurrentEquipmentBonus(){
+		archetype = PlayerPrefs.GetString("Current_Player");
 		float str = 0f, agi = 0f, spd = 0f;
 		string[] itemIds = itemSlotIDs.Split(' ');
 		
@@ -53,7 +54,7 @@ public class equipmentBonusCalculator : MonoBehaviour {
 				return 2;
 			case "neck":
 				return 2;
-			case "wrist":
+			case "wristL":
 				return 2;
 			default:
 				return 5;

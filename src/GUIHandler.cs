@@ -697,6 +697,8 @@ public class GUIHandler : MonoBehaviour
         CharacterS.setSecondaryColor(tempSColor);
         CharacterS.setSkinColor(currentType, tempSkColor);
         Lobby.renderer.materials[2].color = builder.GetColorCode(CharacterS.getPrimaryColor());
+        Lobby.renderer.materials[5].color = builder.GetColorCode(CharacterS.getSecondaryColor());
+        Wall.renderer.materials[5].color = builder.GetColorCode(CharacterS.getPrimaryColor());
         cloneOn = false;
         currentType = tempCurrentType;
         colorOn = false;
@@ -741,7 +743,7 @@ public class GUIHandler : MonoBehaviour
     int PullStrength()
     {
         int strengthBonus = 0;
-        string nameHolder = PlayerPrefs.GetString("Current_Player"); ;
+        string nameHolder = currentType;
         if (PlayerPrefs.HasKey(nameHolder + "CombinedBonusStats"))
         {
             string[] combo = PlayerPrefs.GetString(nameHolder + "CombinedBonusStats").Split(' ');
@@ -753,7 +755,7 @@ public class GUIHandler : MonoBehaviour
     int PullAgility()
     {
         int agilityBonus = 0;
-        string nameHolder = PlayerPrefs.GetString("Current_Player"); ;
+        string nameHolder = currentType;
         if (PlayerPrefs.HasKey(nameHolder + "CombinedBonusStats"))
         {
             string[] combo = PlayerPrefs.GetString(nameHolder + "CombinedBonusStats").Split(' ');
@@ -765,7 +767,7 @@ public class GUIHandler : MonoBehaviour
     int PullSpeed()
     {
         int speedBonus = 0;
-        string nameHolder = PlayerPrefs.GetString("Current_Player"); ;
+        string nameHolder = currentType;
         print(nameHolder);
         if (PlayerPrefs.HasKey(nameHolder + "CombinedBonusStats"))
         {

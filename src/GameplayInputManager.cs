@@ -94,6 +94,11 @@ public class GameplayInputManager : MonoBehaviour {
 		touchBegan = false;
             TouchEnded(touch);
 		}
+        // A touch the system cancels ends without a tap or a swipe.
+        if (touch.phase == TouchPhase.Canceled) {
+		touchBegan = false;
+		swiping = false;
+		}
     }
     private void TouchBegan(Touch touch) {
         touchStart = touch.position;

@@ -22,24 +22,24 @@ public class ParticleHandler : MonoBehaviour {
 		ParticleEmitter a = Instantiate(self, placement, transform.rotation) as ParticleEmitter; 
 
 		if(command == "Start"){
-			self.minSize = 4;
-			self.maxSize = 4;
+			a.minSize = 4;
+			a.maxSize = 4;
 			a.renderer.material.mainTexture = RunStart();
 		}else if(command == "Tackle"){
-			self.minSize = 3;
-			self.maxSize = 3;
+			a.minSize = 3;
+			a.maxSize = 3;
 			a.renderer.material.mainTexture = RunTackle();
 		}else if(command == "Hit"){
-			self.minSize = 3;
-			self.maxSize = 3;
+			a.minSize = 3;
+			a.maxSize = 3;
 			a.renderer.material.mainTexture = RunHit();
 		}else if(command == "Offsides"){
-			self.minSize = 5;
-			self.maxSize = 5;
+			a.minSize = 5;
+			a.maxSize = 5;
 			a.renderer.material.mainTexture = RunOffSides();
 		}else if(command == "Touchdown"){
-			self.minSize = 5;
-			self.maxSize = 5;
+			a.minSize = 5;
+			a.maxSize = 5;
 			a.renderer.material.mainTexture = RunTouchdown();
 		}
 		Emit (a);

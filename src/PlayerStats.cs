@@ -82,13 +82,14 @@ public class PlayerStats : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Called per frame by the owner; while grappling, heading and instructions are skipped
-	/// entirely, so a grappling player only moves through grappleMovement and grappleJitter.
+	/// Called per frame by the owner; while grappling, heading and instructions are skipped, except
+	/// a timed grapple, which must keep checking its timer; otherwise a grappling player only moves
+	/// through grappleMovement and grappleJitter.
 	/// </summary>
 	public void vectorBuilder()
 	{
 		if(status != "grappling")determineHeading();//determine vector for animation calc
-		else return;
+		else if(instructions != "grappleForSeconds")return;
 		if(instructions != "noInstructions")followInstructions();
 
         if (!practiceDummy) AnimHand.catchAnimationState(status);
@@ -212,8 +213,8 @@ public class PlayerStats : MonoBehaviour {
 		// here.
 		transform.LookAt(reciever.transform);
 
-		// The countdown object is created once per player; timerOn is never reset, so a second
-		// passingPlay reuses the destroyed countdown.
+		// The countdown object is created once per passingPlay; timerOn is reset when it is
+		// destroyed.
 		if(!timerOn)
 		{
 			countDown = Instantiate(Resources.Load("GUI/CountDown", typeof(Transform)) as Transform,
@@ -224,6 +225,7 @@ public class PlayerStats : MonoBehaviour {
 		if(timer())
 		{
 			countDown.GetComponent<CountDown>().DestroyMe();
+			timerOn = false;
 			pass();
 			waiting = false;
 			status = "QB_pass";
@@ -391,11 +393,11 @@ public class PlayerStats : MonoBehaviour {
 	/// </summary>
 	private void grappleEnd()
 	{
-		grapplePartner.reinstateIndependance();
+		if(grapplePartner)grapplePartner.reinstateIndependance();
 		if(thirdGrappler)thirdGrappler.reinstateIndependance();
 
-		vectorBuilder();
 		instructions = "noInstructions";
+		vectorBuilder();
 		grappleInitiated = false;
 		status = "running";
 	}

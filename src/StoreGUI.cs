@@ -413,7 +413,6 @@ public class StoreGUI : MonoBehaviour
 		
 		if(notAccessory()){
 			CS.setEquipment(currentProduct.getType(), archetype, 0);
-			return;
 		}else{
 			string slot = getAccessorySlot();
 			
@@ -603,7 +602,8 @@ public class StoreGUI : MonoBehaviour
 		
 		slot = slot + "Stats" + archetype;
 		
-		string Stats = currentProduct.getStats();	
+		// An item taken off leaves its slot with no bonus.
+		string Stats = isEquipped() ? currentProduct.getStats() : "0 0 0";	
 		
 		PlayerPrefs.SetString(slot, Stats);
 		UpdateCombinedStats();

@@ -76,8 +76,8 @@ public class characterBuilder : MonoBehaviour {
 		GetOffset(archetype,currentSlot.name,equipmentIndex);
 
 	
-		// Edits the sharedMesh UVs in place, so the shift lands on the mesh asset itself; unbuild
-		// subtracts the same offsets to undo it.
+		// Edits the UVs of this instance's own copy of the mesh, so the shift never lands on the
+		// mesh asset; unbuild subtracts the same offsets from the copy.
 		SetUVAndColor(currentSlot , xOffset, yOffset,currentMaterial,currentTexture,colorP);
 		currentSlot = character.Find("pants"); 
 		currentMaterial = Resources.Load("Materials/D_Secondary") as Material; 
@@ -264,7 +264,11 @@ public class characterBuilder : MonoBehaviour {
 		currentSlot.renderer.material.mainTexture = currentTexture;
 		currentSlot.renderer.material.color = GetColorCode(color); 
 		
-		Mesh mesh = currentSlot.GetComponent<SkinnedMeshRenderer>().sharedMesh;
+		SkinnedMeshRenderer skinned = currentSlot.GetComponent<SkinnedMeshRenderer>();
+		// Each instance gets its own copy of the shared mesh, so the shifts of several builds do
+		// not pile up on the asset.
+		Mesh mesh = Instantiate(skinned.sharedMesh) as Mesh;
+		skinned.sharedMesh = mesh;
 		// The allocated array is thrown away at once; mesh.uv returns a copy, which is edited and
 		// written back.
 		Vector2[] meshUVs = new Vector2[mesh.vertices.Length];

@@ -234,7 +234,7 @@ namespace UnityEngine
     }
 
     public enum WrapMode { Once = 1, Loop = 2, ClampForever = 8 }
-    public enum QueueMode { PlayNow = 2 }
+    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
     public sealed class Animation : Behaviour
     {

@@ -45,7 +45,7 @@ namespace UnityEngine
         internal static void Reset() { now = levelStart = realTime = 0; delta = 0f; scale = 1f; }
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Ended = 3 }
+    public enum TouchPhase { Began = 0, Moved = 1, Ended = 3, Canceled = 4 }
 
     public struct Touch
     {

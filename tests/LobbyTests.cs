@@ -43,9 +43,11 @@ public class LobbyTests
 		PlayerPrefs.SetInt("Star_Count", 100);
 		PlayerPrefs.SetInt("M_equipmentBonus_str", 2);
 		PlayerPrefs.SetString("HCombinedBonusStats", "1 2 5");
+		PlayerPrefs.SetString("MCombinedBonusStats", "2 0 1");
 		string gym2 = Session.Do(ToGym + "tap 480 320\nwait 1\nscreen");
-		foreach(string shown in new[] { "  M\n", "stat11", "stat10", "stat13", "Rank_1", "Trophies1", "  Stats\n" })
+		foreach(string shown in new[] { "  M\n", "Rank_1", "Trophies1", "  Stats\n" })
 			Assert.Contains(shown, gym2);
+		Assert.Matches("statStrength .* stat12\nstatAgility .* stat8\nstatSpeed .* stat9\n", gym2);
 		string colours = Session.Do("tap 800 515\nwait 0.2\nscreen");
 		Assert.Contains("  Colors\n", colours);
 		Assert.DoesNotContain("statStrength", colours);
