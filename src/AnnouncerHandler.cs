@@ -41,10 +41,10 @@ public class AnnouncerHandler : MonoBehaviour {
 			
 			current = RandomRange(1,11);
 			
-			// A roll of 6 recurses to play another reaction instead.
+			// A roll of 6 recurses to play another reaction; current then holds that roll, so this
+			// call carries on with the same reaction and 6 is never played.
 			if (current==6) {
 				PlayAnnouncers(0);
-				return;
 			}
 			
 			announcerS.animation.Play((current+18).ToString());

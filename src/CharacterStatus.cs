@@ -277,11 +277,9 @@ public class CharacterStatus : MonoBehaviour {
 
             if (specialTackle) {
                 mover.MoveToward(ballCarrier);
-                // Runs every frame after 0.12 seconds until the delay check: the time scale falls
-                // by 0.4 per frame while it stays above zero, until it resets to 1.
-                if (Time.timeScale > 0.4f) {
-                    Time.timeScale -= 0.4f;
-                }
+                // Runs every frame after 0.12 seconds until the delay check; GameController sets the
+                // time scale back to 1 at the start of each frame, so the slow motion runs at 0.6.
+                Time.timeScale -= 0.4f;
                 actionAlpha.a+=-6 * Time.deltaTime;
                 inGameActionLines.color = actionAlpha;
             }

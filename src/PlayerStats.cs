@@ -213,8 +213,8 @@ public class PlayerStats : MonoBehaviour {
 		// here.
 		transform.LookAt(reciever.transform);
 
-		// The countdown object is created once per passingPlay; timerOn is reset when it is
-		// destroyed.
+		// The countdown object is created once per player; timerOn is never reset, so a second
+		// passingPlay reuses the countdown that DestroyMe marked as failed.
 		if(!timerOn)
 		{
 			countDown = Instantiate(Resources.Load("GUI/CountDown", typeof(Transform)) as Transform,
@@ -225,7 +225,6 @@ public class PlayerStats : MonoBehaviour {
 		if(timer())
 		{
 			countDown.GetComponent<CountDown>().DestroyMe();
-			timerOn = false;
 			pass();
 			waiting = false;
 			status = "QB_pass";

@@ -140,12 +140,13 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void LaunchSpeedIsTwoPlusAQuarterOfTheSpeedStatPlusFiveTimesTheDragShare()
+	public void LaunchSpeedIsTwoPlusAQuarterOfTheSpeedStatPlusFiveTimesTheDragShareAtMostSeven()
 	{
 		// The drag share is the distance from the defender's screen point to the last moved touch,
 		// held to 30..164 pixels, over 215; the speed stat adds the third field of the combined bonus.
 		foreach(var c in new[] { new { bonus = (string)null, drag = Launch, speed = 2 + 6 / 4f + 5 * (181.4f - 46) / 215 },
-			new { bonus = "0 0 6", drag = "swipe 480 140 480 190", speed = 2 + 12 / 4f + 5 * 30 / 215f } }) {
+			new { bonus = "0 0 6", drag = "swipe 480 140 480 190", speed = 2 + 12 / 4f + 5 * 30 / 215f },
+			new { bonus = "0 0 20", drag = Launch, speed = 7f } }) {
 			Play("1_0", c.bonus);
 			Session.Do("wait 5.1\n" + c.drag);
 			float z = Defender.transform.position.z;
@@ -205,12 +206,73 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void PausingWhileTheTackleShakesTheCameraStopsOnlyTheShake()
+	{
+		Play("1_0");
+		Session.Do("wait 5.1\n" + Launch);
+		Until(() => Status.tackled);
+		Session.Do("wait 0.1");
+		Assert.NotNull(Camera.main.GetComponent<CameraShudder>());
+		Session.Do("tap 40 600\nwait 0.1");
+		Assert.NotNull(Camera.main);
+		Assert.Null(Camera.main.GetComponent<CameraShudder>());
+	}
+
+	[Fact]
+	public void AReplayedPlayDressesTheDefenderInTheSameJersey()
+	{
+		Play("1_0");
+		PlayerPrefs.SetInt("H_jersey", 1);
+		float[] cells = new float[2];
+		for(int i = 0; i < 2; i++) {
+			Session.Do("wait 0.5\ntap 920 600\nwait 0.2");
+			cells[i] = Defender.transform.Find("jersey").GetComponent<SkinnedMeshRenderer>().sharedMesh.uv[0].x;
+		}
+		Assert.Equal(new[] { 0.125f, 0.125f }, cells);
+	}
+
+	[Fact]
+	public void APlayerWhoBrushedPastTheDefenderAndCatchesTheBallFarAwayIsNotTackled()
+	{
+		// Aimed up and right, the defender brushes past the receiver waiting at his catch point, then runs on.
+		Play("1_1");
+		PlayerStats receiver = Players[1];
+		Session.Do("wait 7\nswipe 480 150 350 51");
+		Until(() => DistanceTo(receiver) < 1.5f);
+		Until(() => receiver.hasBall);
+		Session.Do("wait 0.1");
+		Assert.True(DistanceTo(receiver) > 1.5f);
+		Assert.False(Status.tackled);
+	}
+
+	[Fact]
+	public void ABreakOnTheRouteOfAPlayerWhoIsNotGrapplingIsPassed()
+	{
+		// The tackle meets one after his grapple broke; the linebacker, who never grappled, at his first waypoint.
+		Play("1_2");
+		waypointInstructions after = GameObject.Find("tackleEnd").GetComponent<waypointInstructions>();
+		after.transform.position = new Vector3(3, 0, -9);
+		after.breakGrapple = true;
+		PlayerStats tackle = Players[2], end = Players[3];
+		Session.Do("wait 12");
+		Assert.InRange(tackle.transform.position.z, -9.5f, -7.5f);
+		Assert.False(tackle.isGrappling() || end.isGrappling());
+
+		Play("1_0");
+		GameObject.Find("hold").GetComponent<waypointInstructions>().breakGrapple = true;
+		PlayerStats linebacker = Players[2];
+		Session.Do("wait 6.5");
+		Assert.True(linebacker.transform.position.z > -1);
+	}
+
+	[Fact]
 	public void CrossingTheLineBeforeTheHikeIsOffside()
 	{
 		Play("1_0");
 		Session.Do("wait 0.2\n" + Launch + "\nwait 2");
 		Assert.True(Status.failed);
 		Assert.Contains("Offsides", Emitted());
+		Assert.Equal(5f, ((ParticleEmitter[])Object.FindObjectsOfType(typeof(ParticleEmitter))).Single(e => e.emit && e.renderer.material.mainTexture.name == "Offsides").minSize);
 		float z = Defender.transform.position.z;
 		Assert.InRange(z, 0, 0.5f);
 		Scored("wait 3.2");

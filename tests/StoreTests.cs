@@ -31,6 +31,7 @@ public class StoreTests
 		Assert.Contains("helmet_0=1", s);
 		Assert.Contains("helmet_1=0", s);
 		Assert.Contains("accessories_0=0", s);
+		Assert.Contains("H_equipmentBonus_str=0", s);
 		float turned = StoreGUI.currentProduct.transform.rotation.y;
 		Session.Do("wait 0.5");
 		Assert.NotEqual(turned, StoreGUI.currentProduct.transform.rotation.y);
@@ -67,6 +68,8 @@ public class StoreTests
 		s = Session.Do(Buy + "screen\nprefs");
 		Assert.Contains("\"PURCHASED\"", s);
 		Assert.Contains("H_helmet=0", s);
+		Assert.Contains("HelmetStatsH=0 0 0", s);
+		Assert.Contains("HCombinedBonusStats=0 0 0", s);
 		s = Session.Do(Buy + "screen\nprefs");
 		Assert.Contains("\"EQUIPPED\"", s);
 		Assert.Contains("H_helmet=1", s);
@@ -151,7 +154,9 @@ public class StoreTests
 		Assert.Contains("H_shoes=3", s);
 		Assert.Contains("ShoesStatsH=0 1 2", s);
 		Assert.Contains("HCombinedBonusStats=2 6 2", s);
-		Assert.Contains("H_shoulder=-1", Prefs("tap 50 125\nwait 1\n" + Buy));
+		s = Prefs("tap 50 125\nwait 1\n" + Buy);
+		Assert.Contains("H_shoulder=-1", s);
+		Assert.Contains("HCombinedBonusStats=1 3 2", s);
 	}
 
 	[Fact]
