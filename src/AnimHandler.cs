@@ -20,8 +20,8 @@ public class AnimHandler : MonoBehaviour {
 		animate ();
 	}
 
-	void PlayAnim (string i) {
-		switch (i) {
+	void PlayAnim (string state) {
+		switch (state) {
 		case "crouched":
 			animation.CrossFade("crouch", .2f);
 			animation.wrapMode = WrapMode.Loop;
@@ -150,26 +150,26 @@ public class AnimHandler : MonoBehaviour {
 	}
 
 	void boneCollector () {
-		string saveHierarchy = "pelvis";
+		string rootBone = "pelvis";
 		// Rigs name the root bone either "pelvis" or "pelvis1"; a failed lookup throws and the
 		// second name is tried.
 		try {
-			bodies.Add (transform.Find(saveHierarchy).rigidbody);
+			bodies.Add (transform.Find(rootBone).rigidbody);
 		} catch {
-			saveHierarchy = "pelvis1";
-			bodies.Add (transform.Find(saveHierarchy).rigidbody);
+			rootBone = "pelvis1";
+			bodies.Add (transform.Find(rootBone).rigidbody);
 		}
 		// All limb paths hang off whichever root name was found, so both rigs must share this
 		// hierarchy.
-		bodies.Add (transform.Find(saveHierarchy+"/L_thigh").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/R_thigh").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/L_thigh/L_knee").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/R_thigh/R_knee").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/spine1/spine2").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/spine1/spine2/spine3/L_clavicle/L_shoulder").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/spine1/spine2/spine3/R_clavicle/R_shoulder").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/spine1/spine2/spine3/L_clavicle/L_shoulder/L_elbow").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/spine1/spine2/spine3/R_clavicle/R_shoulder/R_elbow").rigidbody);
-		bodies.Add (transform.Find(saveHierarchy+"/spine1/spine2/spine3/neck1/neck2").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/L_thigh").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/R_thigh").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/L_thigh/L_knee").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/R_thigh/R_knee").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/spine1/spine2").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/spine1/spine2/spine3/L_clavicle/L_shoulder").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/spine1/spine2/spine3/R_clavicle/R_shoulder").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/spine1/spine2/spine3/L_clavicle/L_shoulder/L_elbow").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/spine1/spine2/spine3/R_clavicle/R_shoulder/R_elbow").rigidbody);
+		bodies.Add (transform.Find(rootBone+"/spine1/spine2/spine3/neck1/neck2").rigidbody);
 	}
 }

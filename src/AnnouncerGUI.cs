@@ -90,30 +90,30 @@ public class AnnouncerGUI : MonoBehaviour {
 	}
 
 	void FormatTime(){
-		float firstC_O, secondC_O, thirdC_O;
+		float minutes, seconds, hundredths;
 		
 		// Example: 75.42 seconds becomes 01'15"42 (minutes, seconds, hundredths).
-		firstC_O = Mathf.Floor(time/60);
-		secondC_O = Mathf.Floor(time - (firstC_O*60));
-		thirdC_O = Mathf.Floor((time - Mathf.Floor(time)) * 100);
+		minutes = Mathf.Floor(time/60);
+		seconds = Mathf.Floor(time - (minutes*60));
+		hundredths = Mathf.Floor((time - Mathf.Floor(time)) * 100);
 		
-		string firstS,secondS, thirdS;
+		string fMinutes,fSeconds, fHundredths;
 		
-		firstS = firstC_O.ToString();
-		secondS = secondC_O.ToString();
-		thirdS = thirdC_O.ToString();
+		fMinutes = minutes.ToString();
+		fSeconds = seconds.ToString();
+		fHundredths = hundredths.ToString();
 		
-		if (firstC_O < 10f){
-			firstS = "0" + firstC_O;
+		if (minutes < 10f){
+			fMinutes = "0" + minutes;
 		}
-		if (secondC_O < 10f){
-			secondS = "0" + secondC_O;
+		if (seconds < 10f){
+			fSeconds = "0" + seconds;
 		}
-		if (thirdC_O < 10f){
-			thirdS = "0" + thirdC_O;
+		if (hundredths < 10f){
+			fHundredths = "0" + hundredths;
 		}
 		
-		timeText.text = firstS + "'"+ secondS+"\""+thirdS;		
+		timeText.text = fMinutes + "'"+ fSeconds+"\""+fHundredths;		
 	}	
 
 	void FormatYards(){
@@ -240,33 +240,33 @@ public class AnnouncerGUI : MonoBehaviour {
 	/// </summary>
 	void SetGameAndPlay () {
 
-		string savis = PlayerPrefs.GetString("LastPlay");
+		string lastPlay = PlayerPrefs.GetString("LastPlay");
 
-		int randInt = savis.Length;
+		int length = lastPlay.Length;
 		char[] cArray;
 		
-		string s = string.Empty;
-		string s2 = string.Empty;
+		string game = string.Empty;
+		string play = string.Empty;
 		
 		
-		cArray = savis.ToCharArray();
+		cArray = lastPlay.ToCharArray();
 		
-		int ones = 0;
+		int i = 0;
 		// The string must contain an underscore, or the loop runs past the end of the array.
-		while (cArray[ones].ToString() != "_"){
-			s += cArray[ones].ToString();
-			ones++;
+		while (cArray[i].ToString() != "_"){
+			game += cArray[i].ToString();
+			i++;
 		}
 
-		ones++;
+		i++;
 
-		while (ones < randInt){
-			s2 += cArray[ones].ToString();
-			ones++;
+		while (i < length){
+			play += cArray[i].ToString();
+			i++;
 		}
 
-		gameNumberInt = int.Parse(s);
-		playNumberInt = int.Parse(s2) + 1;
+		gameNumberInt = int.Parse(game);
+		playNumberInt = int.Parse(play) + 1;
 
 	}
 
@@ -312,8 +312,8 @@ public class AnnouncerGUI : MonoBehaviour {
 		if (btnReplay.HitTest(touch)) {
 			PlayPing();
 			PlayerPrefs.Save();
-			Transform l = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0,0,0), Quaternion.identity) as Transform;
-			l.GetComponent<LoadScene>().loadLastPlay();
+			Transform loader = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0,0,0), Quaternion.identity) as Transform;
+			loader.GetComponent<LoadScene>().loadLastPlay();
 
 		} else if (btnMenu.HitTest(touch)) {
 			PlayPing();
@@ -321,23 +321,23 @@ public class AnnouncerGUI : MonoBehaviour {
 
 			// Only the first character of LastPlay is read, so this assumes a single-digit game;
 			// the lobby value is capped at 3.
-			string wtf = PlayerPrefs.GetString("LastPlay")[0].ToString();
-			int wtfi = int.Parse(wtf);
-			if (wtfi>3) {
-				wtfi = 3;
+			string game = PlayerPrefs.GetString("LastPlay")[0].ToString();
+			int gameNumber = int.Parse(game);
+			if (gameNumber>3) {
+				gameNumber = 3;
 			}
-			wtf = wtfi.ToString();
+			game = gameNumber.ToString();
 
-			PlayerPrefs.SetString("fromGame", "true:"+wtf);
-			Transform l = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0,0,0), Quaternion.identity) as Transform;
-			l.GetComponent<LoadScene>().loadLobby();
+			PlayerPrefs.SetString("fromGame", "true:"+game);
+			Transform loader = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0,0,0), Quaternion.identity) as Transform;
+			loader.GetComponent<LoadScene>().loadLobby();
 			
 		} else if (failed==0 || bestRank>0) {
 			if (btnNext.HitTest(touch)) {
 				PlayPing();
 				PlayerPrefs.Save();
-				Transform l = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0,0,0), Quaternion.identity) as Transform;
-				l.GetComponent<LoadScene>().loadNextSceneFromAnnouncers();
+				Transform loader = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0,0,0), Quaternion.identity) as Transform;
+				loader.GetComponent<LoadScene>().loadNextSceneFromAnnouncers();
 			}
 			
 		}
@@ -361,23 +361,23 @@ public class AnnouncerGUI : MonoBehaviour {
 	void SetDevice () {
 
 		float deviceRatio = ToolBox.SetDevice();
-		GUITexture[] x = FindObjectsOfType(typeof(GUITexture)) as GUITexture[];
-		for (int i=0; i < x.Length; i++)
+		GUITexture[] textures = FindObjectsOfType(typeof(GUITexture)) as GUITexture[];
+		for (int i=0; i < textures.Length; i++)
 		{
-			x[i] = ToolBox.DrinkMe(x[i],deviceRatio);
+			textures[i] = ToolBox.DrinkMe(textures[i],deviceRatio);
 		}
 
-		GUIText[] y = FindObjectsOfType(typeof(GUIText)) as GUIText[];
-		for (int i=0; i < y.Length; i++)
+		GUIText[] texts = FindObjectsOfType(typeof(GUIText)) as GUIText[];
+		for (int i=0; i < texts.Length; i++)
 		{
-			y[i] = ToolBox.ScaleFont(y[i],deviceRatio);
+			texts[i] = ToolBox.ScaleFont(texts[i],deviceRatio);
 		}
 
-		string ar = ToolBox.GetAspectRatioString (); 
+		string aspectRatio = ToolBox.GetAspectRatioString (); 
 		
 		// Taller screens move buttons down and shrink panels and text: by 0.9 on 16x10 and 0.85 on
 		// 16x9.
-		if (ar=="16x10") {
+		if (aspectRatio=="16x10") {
 			btnMenu.pixelInset = new Rect(btnMenu.pixelInset.x, btnMenu.pixelInset.y*.9f, btnMenu.pixelInset.width, btnMenu.pixelInset.height);
 			btnNext.pixelInset = new Rect(btnNext.pixelInset.x, btnNext.pixelInset.y*.9f, btnNext.pixelInset.width, btnNext.pixelInset.height);
 			btnReplay.pixelInset = new Rect(btnReplay.pixelInset.x, btnReplay.pixelInset.y*.9f, btnReplay.pixelInset.width, btnReplay.pixelInset.height);
@@ -389,7 +389,7 @@ public class AnnouncerGUI : MonoBehaviour {
 			timeText.pixelOffset = new Vector2(timeText.pixelOffset.x*.9f, timeText.pixelOffset.y*.9f);
 			yardsText.pixelOffset = new Vector2(yardsText.pixelOffset.x*.9f, yardsText.pixelOffset.y*.9f);
 			moneyText.pixelOffset = new Vector2(moneyText.pixelOffset.x*.9f, moneyText.pixelOffset.y*.9f);
-		} else if (ar=="16x9") {
+		} else if (aspectRatio=="16x9") {
 			btnMenu.pixelInset = new Rect(btnMenu.pixelInset.x, btnMenu.pixelInset.y*.8f, btnMenu.pixelInset.width, btnMenu.pixelInset.height);
 			btnNext.pixelInset = new Rect(btnNext.pixelInset.x, btnNext.pixelInset.y*.8f, btnNext.pixelInset.width, btnNext.pixelInset.height);
 			btnReplay.pixelInset = new Rect(btnReplay.pixelInset.x, btnReplay.pixelInset.y*.8f, btnReplay.pixelInset.width, btnReplay.pixelInset.height);

@@ -89,9 +89,9 @@ public class ArrowHandler : MonoBehaviour {
 
 		Vector2 vec = (characterPosition - latestTouch);
 
-		Vector2 x = vec.normalized;
+		Vector2 direction = vec.normalized;
 		
-		Vector3 vect3 = new Vector3(x.x, arrowBody.transform.position.y, x.y);
+		Vector3 vect3 = new Vector3(direction.x, arrowBody.transform.position.y, direction.y);
 		vect3 *= 2;
 		
 		arrowBody.LookAt(vect3 + arrowBody.position );

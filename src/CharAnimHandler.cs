@@ -24,8 +24,8 @@ public class CharAnimHandler : MonoBehaviour {
 		
 	}
 	
-	private void PlayAnim(string i){
-		switch(i){
+	private void PlayAnim(string state){
+		switch(state){
 		case "crouched":
 			animation.CrossFade("crouch", 0.2f);
 			animation.wrapMode = WrapMode.Loop;
@@ -70,7 +70,7 @@ public class CharAnimHandler : MonoBehaviour {
 			animation.wrapMode = WrapMode.Loop;
 			break;
 		default:
-			Debug.Log("You are sending invalid string: " + i + " to character animation handler");
+			Debug.Log("You are sending invalid string: " + state + " to character animation handler");
 			break;
 			
 		}
@@ -150,28 +150,28 @@ public class CharAnimHandler : MonoBehaviour {
 	/// throws and the catch retries with the other name. If neither exists, Start throws.
 	/// </summary>
 	void boneCollector(){
-		string name = "pelvis";
+		string rootBone = "pelvis";
 		
 		try{
-			bodies.Add(transform.Find(name).rigidbody);
+			bodies.Add(transform.Find(rootBone).rigidbody);
 		}
 		catch{
-			name = "pelvis1";
-			bodies.Add(transform.Find(name).rigidbody);	
+			rootBone = "pelvis1";
+			bodies.Add(transform.Find(rootBone).rigidbody);	
 		}
 		
 		
 		// Every path below is relative to whichever root name matched, and each bone on it must
 		// exist and carry a rigidbody.
-		bodies.Add(transform.Find(name+"/L_thigh").rigidbody);
-		bodies.Add(transform.Find(name+"/R_thigh").rigidbody);
-		bodies.Add(transform.Find(name+"/L_thigh/L_knee").rigidbody);
-		bodies.Add(transform.Find(name+"/R_thigh/R_knee").rigidbody);
-		bodies.Add(transform.Find(name+"/spine1/spine2").rigidbody);
-		bodies.Add(transform.Find(name+"/spine1/spine2/spine3/L_clavicle/L_shoulder").rigidbody);
-		bodies.Add(transform.Find(name+"/spine1/spine2/spine3/R_clavicle/R_shoulder").rigidbody);
-		bodies.Add(transform.Find(name+"/spine1/spine2/spine3/L_clavicle/L_shoulder/L_elbow").rigidbody);
-		bodies.Add(transform.Find(name+"/spine1/spine2/spine3/R_clavicle/R_shoulder/R_elbow").rigidbody);
-		bodies.Add(transform.Find(name+"/spine1/spine2/spine3/neck1/neck2").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/L_thigh").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/R_thigh").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/L_thigh/L_knee").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/R_thigh/R_knee").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/spine1/spine2").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/spine1/spine2/spine3/L_clavicle/L_shoulder").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/spine1/spine2/spine3/R_clavicle/R_shoulder").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/spine1/spine2/spine3/L_clavicle/L_shoulder/L_elbow").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/spine1/spine2/spine3/R_clavicle/R_shoulder/R_elbow").rigidbody);
+		bodies.Add(transform.Find(rootBone+"/spine1/spine2/spine3/neck1/neck2").rigidbody);
 	}
 }

@@ -76,7 +76,7 @@ public class CharacterStatus : MonoBehaviour {
 
     private bool NotOffsides = true;
 
-    private int fuckup = 10;
+    private int stumbleAllowance = 10;
 
     //General statuses
     private Texture actionLines;
@@ -137,7 +137,7 @@ public class CharacterStatus : MonoBehaviour {
 
         // Each two points of combined stat and speed grant one more stumble before a body hit
         // turns into a fall; for example 7 gives 3 more, for 13 in all.
-        fuckup += increaseBurstSpeed / 2;
+        stumbleAllowance += increaseBurstSpeed / 2;
 	}
 	
 	public void pseudoUpdate () {
@@ -377,12 +377,12 @@ public class CharacterStatus : MonoBehaviour {
     /// The list is refilled every frame with the players close by.
     /// </summary>
     void proximityChecker () {
-        float disDeez = 1.5f;
+        float proximityRange = 1.5f;
 
         playersInProximity.Clear();
         foreach (PlayerStats currentPlayer in players) {
 
-            if (Vector3.Distance(currentPlayer.transform.position, transform.position) < disDeez) {
+            if (Vector3.Distance(currentPlayer.transform.position, transform.position) < proximityRange) {
                 playersInProximity.Add(currentPlayer);
             }
 
@@ -391,7 +391,7 @@ public class CharacterStatus : MonoBehaviour {
 
     void reactToPlayersInProximity() {
 
-        float disDeez = 1.5f;
+        float proximityRange = 1.5f;
 
 
         foreach (PlayerStats currentPlayer in playersInProximity) {
@@ -403,7 +403,7 @@ public class CharacterStatus : MonoBehaviour {
 
             float distance = Vector3.Distance(currentPlayer.transform.position, this.transform.position);
 
-            if (distance < disDeez && !currentPlayer.hasBall) {
+            if (distance < proximityRange && !currentPlayer.hasBall) {
             	
                 sounds.CallAudio("bodyHits");
 
@@ -416,13 +416,13 @@ public class CharacterStatus : MonoBehaviour {
 
                 // Each stumble spends one from the allowance; when none are left the next hit
                 // ragdolls both players and fails the run.
-                if (fuckup > 0) {
+                if (stumbleAllowance > 0) {
                     stumbleRelease = Time.time + 0.5f;
                     mover.moveAwayFrom(currentPlayer);
                     mover.stumble();
                     stumbled = true;
                     sounds.CallAudio("bodyHits");
-                    fuckup--;
+                    stumbleAllowance--;
                     return;
                 }
 

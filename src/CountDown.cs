@@ -23,12 +23,12 @@ public class CountDown : MonoBehaviour {
         
         float minutes = Mathf.Floor(time / 60);
         float seconds = Mathf.Floor(time - minutes * 60);
-        // Hundredths, not milliseconds: 65.37 shows as 01'05"37.
-        float millis = Mathf.Floor((time - Mathf.Floor(time)) * 100);
+        // 65.37 shows as 01'05"37.
+        float hundredths = Mathf.Floor((time - Mathf.Floor(time)) * 100);
 
         string fMinutes = minutes.ToString();
         string fSeconds = seconds.ToString();
-        string fMillis = millis.ToString();
+        string fHundredths = hundredths.ToString();
 
         if (minutes < 10) {
             fMinutes = "0" + minutes;
@@ -36,11 +36,11 @@ public class CountDown : MonoBehaviour {
         if (seconds < 10) {
             fSeconds = "0" + seconds;
         }
-        if (millis < 10) {
-            fMillis = "0" + millis;
+        if (hundredths < 10) {
+            fHundredths = "0" + hundredths;
         }
 
-        self.text = fMinutes + "'" + fSeconds + "\"" + fMillis;
+        self.text = fMinutes + "'" + fSeconds + "\"" + fHundredths;
 
         // At most one toggle happens per call, so several crossed thresholds in one frame are
         // worked off over the following calls.

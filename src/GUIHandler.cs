@@ -638,8 +638,8 @@ public class GUIHandler : MonoBehaviour
     {
 
 			#if UNITY_ANDROID
-			Transform GoolgePlaysGuy = Instantiate(Resources.Load("AndroidLoader", typeof(Transform)) as Transform, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
-			GoolgePlaysGuy.GetComponent<LoadScene>().loadStore();
+			Transform loader = Instantiate(Resources.Load("AndroidLoader", typeof(Transform)) as Transform, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+			loader.GetComponent<LoadScene>().loadStore();
 			#else
             Transform loader = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
             loader.GetComponent<LoadScene>().loadStore();

@@ -220,9 +220,9 @@ public class GameplayInputManager : MonoBehaviour {
   		return;
     case "reload":
 			   
-			   Transform LoadScene =    
+			   Transform loader =    
 			   Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0f,0f,0f), Quaternion.identity) as Transform;
-			   LoadScene.GetComponent<LoadScene>().reload();
+			   loader.GetComponent<LoadScene>().reload();
 			   
   		return;
 		default:

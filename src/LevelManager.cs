@@ -111,9 +111,9 @@ using UnityEngine;
 	{
 		Transform[] transArray = new Transform[_Array.Length];
 		int i = 0;
-		foreach(GameObject gameo in _Array)
+		foreach(GameObject go in _Array)
 		{
-			transArray[i] = gameo.transform;
+			transArray[i] = go.transform;
 			i++;
 		}
 		return transArray;

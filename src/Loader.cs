@@ -4,7 +4,7 @@ public class loader : MonoBehaviour {
 	
 	private int shelf = CameraMover.shelfIndex;
 	
-	public Transform codegodappeasement;
+	public Transform noProduct;
 	
 	
 	public Transform grabProduct(string slot, int index){
@@ -24,58 +24,58 @@ public class loader : MonoBehaviour {
 			case "specialMoves":
 				return special(index);
 			default:
-				return codegodappeasement;
+				return noProduct;
 		}
 	}
 	
 	private Transform helmet(int index){
-		Transform tempD = Resources.Load("Store/Products/Helmets/"+index.ToString(), typeof(Transform)) as Transform;
-		Transform tempI = Instantiate(tempD, new Vector3(0, 0, 0), Quaternion.Euler(-10f, -40f, 0f)) as Transform;
-		tempI.localScale = new Vector3(2.2f,2.2f,2.2f);
-		tempI.renderer.material.color = colorReference(ProductManager.primaryColor);
-		return tempI;
+		Transform prefab = Resources.Load("Store/Products/Helmets/"+index.ToString(), typeof(Transform)) as Transform;
+		Transform instance = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.Euler(-10f, -40f, 0f)) as Transform;
+		instance.localScale = new Vector3(2.2f,2.2f,2.2f);
+		instance.renderer.material.color = colorReference(ProductManager.primaryColor);
+		return instance;
 	}
 	
 	private Transform jersey(int index){
-		Transform tempD = Resources.Load("Store/Products/Jersey/"+index.ToString(), typeof(Transform)) as Transform;
-		Transform tempI = Instantiate(tempD, new Vector3(0, 0, 0), Quaternion.Euler(0f, -135f, 0f)) as Transform;
-		tempI.localScale = new Vector3(0.1f,0.1f,0.1f);
-		tempI.renderer.material.color = colorReference(ProductManager.primaryColor);
-		return tempI;
+		Transform prefab = Resources.Load("Store/Products/Jersey/"+index.ToString(), typeof(Transform)) as Transform;
+		Transform instance = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.Euler(0f, -135f, 0f)) as Transform;
+		instance.localScale = new Vector3(0.1f,0.1f,0.1f);
+		instance.renderer.material.color = colorReference(ProductManager.primaryColor);
+		return instance;
 	}
 	
 	private Transform pants(int index){
-		Transform tempD = Resources.Load("Store/Products/Pants/"+index.ToString(), typeof(Transform)) as Transform;
-		Transform tempI = Instantiate(tempD, new Vector3(0, 0, 0), Quaternion.Euler(-64f, 45f, 0f)) as Transform;
-		tempI.localScale = new Vector3(0.1f,0.1f,0.1f);
-		tempI.renderer.material.color = colorReference(ProductManager.primaryColor);
-		return tempI;
+		Transform prefab = Resources.Load("Store/Products/Pants/"+index.ToString(), typeof(Transform)) as Transform;
+		Transform instance = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.Euler(-64f, 45f, 0f)) as Transform;
+		instance.localScale = new Vector3(0.1f,0.1f,0.1f);
+		instance.renderer.material.color = colorReference(ProductManager.primaryColor);
+		return instance;
 	}
 	
 	private Transform shoes(int index){
-		Transform tempD = Resources.Load("Store/Products/Shoes/"+index.ToString(), typeof(Transform)) as Transform;
-		Transform tempI = Instantiate(tempD, new Vector3(0, 0, 0), Quaternion.Euler(30f, 135f, 0f)) as Transform;
-		tempI.localScale = new Vector3(0.8f,0.8f,0.8f);
+		Transform prefab = Resources.Load("Store/Products/Shoes/"+index.ToString(), typeof(Transform)) as Transform;
+		Transform instance = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.Euler(30f, 135f, 0f)) as Transform;
+		instance.localScale = new Vector3(0.8f,0.8f,0.8f);
 		
-		return tempI;
+		return instance;
 	}
 	
 	private Transform accessories(int index){
-		Transform tempD = Resources.Load("Store/Products/Accessories/"+index.ToString(), typeof(Transform)) as Transform;
-		Transform tempI = Instantiate(tempD, new Vector3(0, 0, 0), Quaternion.Euler(15f, -135f, 0f)) as Transform;
-		tempI.localScale = new Vector3(1f,1f,1f);
-		return tempI;
+		Transform prefab = Resources.Load("Store/Products/Accessories/"+index.ToString(), typeof(Transform)) as Transform;
+		Transform instance = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.Euler(15f, -135f, 0f)) as Transform;
+		instance.localScale = new Vector3(1f,1f,1f);
+		return instance;
 	}
 	
 	private Transform money(int index){
-		Transform tempD = Resources.Load("Store/Products/Money/"+index.ToString(), typeof(Transform)) as Transform;
-		Transform tempI = Instantiate(tempD, new Vector3(0, -1f, 0), Quaternion.Euler(0f, 0f, 0f)) as Transform;
-		tempI.localScale = new Vector3(1f,1f,1f);
-		return tempI;
+		Transform prefab = Resources.Load("Store/Products/Money/"+index.ToString(), typeof(Transform)) as Transform;
+		Transform instance = Instantiate(prefab, new Vector3(0, -1f, 0), Quaternion.Euler(0f, 0f, 0f)) as Transform;
+		instance.localScale = new Vector3(1f,1f,1f);
+		return instance;
 	}
 	
 	private Transform special(int index){
-		return codegodappeasement;
+		return noProduct;
 	}
 	
 	

@@ -49,12 +49,11 @@ public class MenuCameraControl : MonoBehaviour {
 	private void MoveCamera(Transform to) {
 		//1. check cam is at "to"
 		//2. if not , 
-		Transform ct = cam.transform;
-		if(!CloseEnough(ct, to)) {
+		if(!CloseEnough(cam, to)) {
 		
 
-		cam.position+=ToolBox.getDirection(ct.position,to.position)*(speed*Time.deltaTime);
-		cam.rotation = Quaternion.Slerp(ct.rotation,to.rotation,Time.deltaTime*5f);
+		cam.position+=ToolBox.getDirection(cam.position,to.position)*(speed*Time.deltaTime);
+		cam.rotation = Quaternion.Slerp(cam.rotation,to.rotation,Time.deltaTime*5f);
 		
 		}
 		

@@ -129,12 +129,12 @@ public class OptionsMenu : MonoBehaviour {
 			}
 		}
 		if(BtnMenu.HitTest (touch) && inGame){
-			string a = Application.loadedLevelName[0].ToString();
+			string game = Application.loadedLevelName[0].ToString();
 			// Records "true:" plus the game digit so the lobby knows play came from this game.
-			PlayerPrefs.SetString("fromGame","true:" + a);
+			PlayerPrefs.SetString("fromGame","true:" + game);
 			GameController.paused = false;
-			Transform g = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
-			g.GetComponent<LoadScene>().loadLobby();
+			Transform loader = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+			loader.GetComponent<LoadScene>().loadLobby();
 			sounds.PlayPing();
 		}
 	}

@@ -284,12 +284,12 @@ public class PlaySelection : MonoBehaviour {
 			qt4.enabled = true;
 			for(int i = 0; i < 20; i++){
 				playSockets[i].enabled = true;
-				int gamecode = stars[selectedGame,i];
+				int starCount = stars[selectedGame,i];
 				// The graphic name is the position within the quarter plus the star count. For
 				// example, socket 12 with 2 stars loads "3-2". A negative count shows the lock.
 				int graphiccode = nearestFive(i+1);
-				if(gamecode >= 0){
-					playSockets[i].texture = Resources.Load ("GUI/PlaySelection/PlayGraphic/"+graphiccode.ToString()+"-"+gamecode.ToString()) as Texture;
+				if(starCount >= 0){
+					playSockets[i].texture = Resources.Load ("GUI/PlaySelection/PlayGraphic/"+graphiccode.ToString()+"-"+starCount.ToString()) as Texture;
 				}else{
 					playSockets[i].texture = locked;
 				}
@@ -392,8 +392,8 @@ public class PlaySelection : MonoBehaviour {
 		// A negative count means the play is locked. The scene name "game_play" is the format
 		// OptionsMenu parses.
 		if(stars[selectedGame,level] >= 0){
-			Transform o = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
-			o.GetComponent<LoadScene>().loadPlay(selectedGame+"_"+level);
+			Transform loader = Instantiate(Resources.Load("Loader", typeof(Transform)) as Transform, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+			loader.GetComponent<LoadScene>().loadPlay(selectedGame+"_"+level);
 		}else{
 			print("not unlocked yet");
 		}

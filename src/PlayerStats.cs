@@ -484,14 +484,14 @@ public class PlayerStats : MonoBehaviour {
 
 	Vector3 getThirdPartyGrappleSocket(bool _left)
 	{
-		Vector3 opportunity = new Vector3(0,0,0);
+		Vector3 socket = new Vector3(0,0,0);
 		// The third grappler stands level with the midpoint between the pair, 1.5 units to the
 		// chosen side.
 		float halfDistance = Vector3.Distance(transform.position, grapplePartner.transform.position)/2;
 		Vector3 direction = ToolBox.getDirection(transform.position, grapplePartner.transform.position);
-		if(_left)opportunity = transform.position + (direction*halfDistance) + (transform.right*1.5f);
-		else opportunity = transform.position + (direction*halfDistance) - (transform.right*1.5f);
-		return opportunity;
+		if(_left)socket = transform.position + (direction*halfDistance) + (transform.right*1.5f);
+		else socket = transform.position + (direction*halfDistance) - (transform.right*1.5f);
+		return socket;
 	}
 
 	private void pass()

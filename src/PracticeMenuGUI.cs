@@ -263,10 +263,10 @@ public class PracticeMenuGUI : MonoBehaviour {
 
 		//all GUITextures and GUITexts must be handled differently, since GUIText scale parameter
 		//is not a Vector3, but rather a single value.
-		GUITexture[] guit = FindObjectsOfType (typeof(GUITexture)) as GUITexture[];
-		for (int i=0; i<guit.Length; i++)
+		GUITexture[] guiTextures = FindObjectsOfType (typeof(GUITexture)) as GUITexture[];
+		for (int i=0; i<guiTextures.Length; i++)
 		{
-			guit[i] = ToolBox.DrinkMe(guit[i], yscale);
+			guiTextures[i] = ToolBox.DrinkMe(guiTextures[i], yscale);
 		}
 		
 		GUIText[] guiTexts = FindObjectsOfType (typeof(GUIText)) as GUIText[];

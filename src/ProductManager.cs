@@ -156,12 +156,12 @@ public class ProductManager : MonoBehaviour
 
     public void populateShelf()
     {
-        for (int i = products.Length, item = 0; item < i; item++)
+        for (int count = products.Length, i = 0; i < count; i++)
         {
-            products[item] = getItemFromLoader(item);
+            products[i] = getItemFromLoader(i);
             // Item i starts at x = 0.6 * i, so an offset of -0.6 * horizontalIndex centres the
             // selection at x = 0.
-            products[item].transform.position = new Vector3(0.6f * item, height, 0);
+            products[i].transform.position = new Vector3(0.6f * i, height, 0);
         }
 
         defaultRotation = products[0].rotation;

@@ -126,8 +126,8 @@ public class ScoreOverlord : MonoBehaviour
 				getYards ();
 				calculateRank ();
 				saveData (); //save the data
-				Transform Cheer = (Transform)Instantiate (Resources.Load ("Loader", typeof(Transform)) as Transform, new Vector3 (0, 0, 0), Quaternion.identity);
-				Cheer.GetComponent<LoadScene> ().loadAnnouncers ();
+				Transform loader = (Transform)Instantiate (Resources.Load ("Loader", typeof(Transform)) as Transform, new Vector3 (0, 0, 0), Quaternion.identity);
+				loader.GetComponent<LoadScene> ().loadAnnouncers ();
 			} else { //failed the play, don't load the announcer, but run the other stuff
 				// A value of 0 means no delay has started yet. The first failing call schedules
 				// loading one second later, and later calls load once that time has passed.
@@ -137,8 +137,8 @@ public class ScoreOverlord : MonoBehaviour
 					print("finished delay");
 					
 					saveData (); //save the data
-					Transform Cheer = (Transform)Instantiate (Resources.Load ("Loader", typeof(Transform)) as Transform, new Vector3 (0, 0, 0), Quaternion.identity);
-					Cheer.GetComponent<LoadScene> ().loadAnnouncers ();
+					Transform loader = (Transform)Instantiate (Resources.Load ("Loader", typeof(Transform)) as Transform, new Vector3 (0, 0, 0), Quaternion.identity);
+					loader.GetComponent<LoadScene> ().loadAnnouncers ();
 				}
 			}
 			

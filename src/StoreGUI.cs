@@ -685,14 +685,14 @@ public class StoreGUI : MonoBehaviour
 	private void setDevice(){
 		float result = ToolBox.SetDevice();
 	
-		GUITexture[] TEMP = FindObjectsOfType(typeof(GUITexture)) as GUITexture[];
-		for(int i =0;i < TEMP.Length;i ++){
-			TEMP[i] = ToolBox.DrinkMe(TEMP[i],result);
+		GUITexture[] textures = FindObjectsOfType(typeof(GUITexture)) as GUITexture[];
+		for(int i =0;i < textures.Length;i ++){
+			textures[i] = ToolBox.DrinkMe(textures[i],result);
 		}
 		
-		GUIText[] TEMP2 = FindObjectsOfType(typeof(GUIText)) as GUIText[];
-		for(int i =0;i < TEMP2.Length;i ++){
-			TEMP2[i] = ToolBox.ScaleFont(TEMP2[i],result);
+		GUIText[] texts = FindObjectsOfType(typeof(GUIText)) as GUIText[];
+		for(int i =0;i < texts.Length;i ++){
+			texts[i] = ToolBox.ScaleFont(texts[i],result);
 		}
 		
 		//SPECIFICS

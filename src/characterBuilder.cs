@@ -475,9 +475,9 @@ public class characterBuilder : MonoBehaviour {
 	/// Codes 0–8 are team colours and 9–17 are skin tones. The default builds Color(255,0,0); Unity
 	/// clamps it when displayed, so it shows red.
 	/// </summary>
-	public Color GetColorCode(int cc)
+	public Color GetColorCode(int colorCode)
 	{
-			switch(cc)
+			switch(colorCode)
 			{
 			case 0:
 				return  new Color(1f , 0 , 0);			//Red     
