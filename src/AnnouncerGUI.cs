@@ -129,7 +129,7 @@ public class AnnouncerGUI : MonoBehaviour {
 	/// </summary>
 	int calculateEarned () {
 
-		float score = (float)playNumberInt/40f;
+		float score = playNumberInt/40f;
 		// Example: game 2, play 20, rank 3 gives 2 * 0.5 * 75 + 10 = 85.
 		earned = gameNumberInt*score*(rank*25) + 10f;
 

@@ -61,7 +61,7 @@ public class ArrowHandler : MonoBehaviour {
 
 		setCircle ();
 
-		characterPosition = (Vector2)camera.WorldToScreenPoint(player.position);
+		characterPosition = camera.WorldToScreenPoint(player.position);
 
 	}
 
@@ -70,7 +70,7 @@ public class ArrowHandler : MonoBehaviour {
 
 		// The arrow is built only once, and only when the drag starts in the middle third across
 		// and the lower half of the screen.
-		if (new Rect((float)(Screen.width/3), 0, (float)(Screen.width/3), (float)(Screen.height/2)).Contains(begin) && !arrowBuilt) {
+		if (new Rect(Screen.width/3, 0, Screen.width/3, Screen.height/2).Contains(begin) && !arrowBuilt) {
 			arrowBuilt = true;
 			createArrow ();
 		}

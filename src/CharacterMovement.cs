@@ -91,7 +91,7 @@ public class CharacterMovement : MonoBehaviour {
 		print(toMatch);
 		
 		if(PlayerPrefs.HasKey(toMatch+"CombinedBonusStats")){
-			string temp = (string)(PlayerPrefs.GetString(toMatch+"CombinedBonusStats"));
+			string temp = PlayerPrefs.GetString(toMatch+"CombinedBonusStats");
 			// The saved value is space-separated with speed as the third field. Fewer fields or a
 			// non-number throws.
 			string[] tempArray = temp.Split(' ');
@@ -119,7 +119,7 @@ public class CharacterMovement : MonoBehaviour {
 		if((new Rect(Screen.width/3, 0, Screen.width/3, Screen.height/2)).Contains(begin))
 		{
 			speedModifier = gameObject.GetComponent<ArrowHandler>().getSpeedMod();
-			actualSpeed = (float) Mathf.Abs(baseSpeed + speed + speedModifier*5);
+			actualSpeed = Mathf.Abs(baseSpeed + speed + speedModifier*5);
 			if(actualSpeed > 7){
 				actualSpeed = 7;
 			}

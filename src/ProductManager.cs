@@ -36,15 +36,15 @@ public class ProductManager : MonoBehaviour
         scaleRefrence();
         populateShelf();
 
-        StoreGUI.currentProduct = products[horizontalIndex].GetComponent<ProductInfo>() as ProductInfo;
+        StoreGUI.currentProduct = products[horizontalIndex].GetComponent<ProductInfo>();
 
-        CS = GameObject.Find("OverSeer").GetComponent<CharacterStats>() as CharacterStats;
+        CS = GameObject.Find("OverSeer").GetComponent<CharacterStats>();
         
         primaryColor = CS.getPrimaryColor();
         secondaryColor = CS.getSecondaryColor();
 
         // gui must be set before mover, which calls gui.UpdateGUI.
-        gui = GameObject.Find("OverSeer").GetComponent<StoreGUI>() as StoreGUI;
+        gui = GameObject.Find("OverSeer").GetComponent<StoreGUI>();
         gui.initialize();
         mover();
 
@@ -80,7 +80,7 @@ public class ProductManager : MonoBehaviour
         {
             if (item.gameObject == products[horizontalIndex].gameObject)
             {
-                StoreGUI.currentProduct = products[horizontalIndex].GetComponent<ProductInfo>() as ProductInfo;
+                StoreGUI.currentProduct = products[horizontalIndex].GetComponent<ProductInfo>();
                 gui.UpdateGUI();
             }
             item.position += new Vector3(xPosAdder, 0, 0);
@@ -171,7 +171,7 @@ public class ProductManager : MonoBehaviour
 
     Transform getItemFromLoader(int index)
     {
-        loader find = gameObject.GetComponent<loader>() as loader;
+        loader find = gameObject.GetComponent<loader>();
         return find.grabProduct(shelfProduct, index);
     }
 
@@ -206,7 +206,7 @@ public class ProductManager : MonoBehaviour
 
     public void PassCurrentProduct()
     {
-        StoreGUI.currentProduct = products[horizontalIndex].GetComponent<ProductInfo>() as ProductInfo;
+        StoreGUI.currentProduct = products[horizontalIndex].GetComponent<ProductInfo>();
         gui.UpdateGUI();
     }
 

@@ -679,7 +679,7 @@ public class StoreGUI : MonoBehaviour
 			}
 		}
 		
-		PlayerPrefs.SetString(archetype + "CombinedBonusStats", commit.ToString());
+		PlayerPrefs.SetString(archetype + "CombinedBonusStats", commit);
 	}
 	
 	private void setDevice(){
