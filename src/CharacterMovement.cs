@@ -99,11 +99,9 @@ public class CharacterMovement : MonoBehaviour {
 			extraSpeedFromStats = int.Parse(tempArray[2]);
 		}
 		
-		int currentSpeed = PlayerPrefs.GetInt(toMatch+"_Speed");
+		int speedStat = PlayerPrefs.GetInt(toMatch+"_Speed");
 		
-		int totalSpeed = extraSpeedFromStats + currentSpeed;
-				
-		return totalSpeed;
+		return extraSpeedFromStats + speedStat;
 	}
 	
 	

@@ -169,21 +169,18 @@ public class CharacterStats : MonoBehaviour {
 	
 	public void setPrimaryColor(int color){
 		primaryColor = color;
-		string val = "Primary_Color";
-		PlayerPrefs.SetInt(val, color);
+		PlayerPrefs.SetInt("Primary_Color", color);
 		
 	}
 	
 	public void setSecondaryColor(int color){
 		secondaryColor = color;
-		string val = "Secondary_Color";
-		PlayerPrefs.SetInt(val, color);
+		PlayerPrefs.SetInt("Secondary_Color", color);
 	}
 	
 	public void setStars(int newStars){
 		stars = newStars;
-		string val = "Star_Count";
-		PlayerPrefs.SetInt(val, newStars);
+		PlayerPrefs.SetInt("Star_Count", newStars);
 	}
 	
 	public int getStars(){
@@ -225,8 +222,7 @@ public class CharacterStats : MonoBehaviour {
 	public void setSkinColor(string archetype, int color){
 		short index = getArchetypeIndex(archetype);
 		Characters[index].skinColor = color;
-		string val = archetype + "_" + "SkinColor";
-		PlayerPrefs.SetInt(val, color);
+		PlayerPrefs.SetInt(archetype + "_" + "SkinColor", color);
 	}
 	
 	public int getSkinColor(string archetype){

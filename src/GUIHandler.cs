@@ -535,7 +535,6 @@ public class GUIHandler : MonoBehaviour
     void BuildGym2() //This is where we spawn the new character that we might build before we know for sure that we are buying it
     {
 
-        Transform hitObjectColliderTarget = hitObject;
         tempCurrentType = currentType;
 
         backDropStats.enabled = true;
@@ -583,7 +582,7 @@ public class GUIHandler : MonoBehaviour
 			xaxis+=swatchSize;
 			
 		}
-        switch (hitObjectColliderTarget.gameObject.tag)
+        switch (hitObject.gameObject.tag)
         {
             case "colliderHeavy":
                 currentType = "H";
@@ -788,8 +787,7 @@ public class GUIHandler : MonoBehaviour
             count += (PlayerPrefs.GetInt(key));
         }
 
-        string returnString = count.ToString();
-        return returnString;
+        return count.ToString();
     }
 
     void CheckForToast()
@@ -816,8 +814,7 @@ public class GUIHandler : MonoBehaviour
         if (game > 3)
             game = 3;
 
-		int holder=PlayerPrefs.GetInt("Star_Count");
-		isTrophyToast= ActivateTrophyToast(holder);
+		isTrophyToast= ActivateTrophyToast(PlayerPrefs.GetInt("Star_Count"));
         
         if (compound[0] == "empty")    //Not coming from anywhere
         {

@@ -147,8 +147,7 @@ public class PlayerStats : MonoBehaviour {
 	private void determineHeading()
 	{
 			if(!endOfWaypoints){
-			Vector3 wayDir = getWaypoint();
-			mDir = wayDir;
+			mDir = getWaypoint();
 			mDir.y = 0;
 		}
 		

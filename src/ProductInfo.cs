@@ -102,8 +102,6 @@ public class ProductInfo : MonoBehaviour {
 
 	public string getStats(){
 		// The order is strength, agility, speed, which differs from the display order.
-		string realStats = str.ToString()+" "+agi.ToString()+" "+spd.ToString();
-	
-		return realStats;
+		return str.ToString()+" "+agi.ToString()+" "+spd.ToString();
 	}
 }

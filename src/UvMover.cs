@@ -11,8 +11,7 @@ public class UvMover : MonoBehaviour {
     {
 		// .mesh gives this object its own copy, so shared mesh assets are left as they are.
 		Mesh m = GetComponent<MeshFilter>().mesh;
-		Vector2[] uv = new Vector2[m.vertices.Length];
-		uv = m.uv;
+		Vector2[] uv = m.uv;
 
         // The shift of half a texture in each direction only shows up as expected if the texture
         // wraps with repeat.

@@ -269,10 +269,8 @@ public class characterBuilder : MonoBehaviour {
 		// not pile up on the asset.
 		Mesh mesh = Instantiate(skinned.sharedMesh) as Mesh;
 		skinned.sharedMesh = mesh;
-		// The allocated array is thrown away at once; mesh.uv returns a copy, which is edited and
-		// written back.
-		Vector2[] meshUVs = new Vector2[mesh.vertices.Length];
-		meshUVs  = mesh.uv; 
+		// mesh.uv returns a copy, which is edited and written back.
+		Vector2[] meshUVs = mesh.uv;
 		if(currentSlot.name != "skin") // skin is the only guy to not get a uv offset. 
 		{
 			for (int index = 0; index < meshUVs.Length; index++)
@@ -318,8 +316,7 @@ public class characterBuilder : MonoBehaviour {
 	private void revertUVs(Transform currentSlot, float xOffset, float yOffset)
 	{
 		Mesh mesh = currentSlot.GetComponent<SkinnedMeshRenderer>().sharedMesh;
-		Vector2[] meshUVs = new Vector2[mesh.vertices.Length];
-		meshUVs  = mesh.uv; 
+		Vector2[] meshUVs = mesh.uv;
 
 		if(currentSlot.name != "skin") // skin never got a uv offset, so nothing to revert
 		{
@@ -455,8 +452,7 @@ public class characterBuilder : MonoBehaviour {
 			// Using .mesh here clones the mesh per instance, so the UV shift does not leak to
 			// other helmets.
 			Mesh mesh = Instance.GetComponent<MeshFilter>().mesh;
-			Vector2[] meshUVs = new Vector2[mesh.vertices.Length];
-			meshUVs  = mesh.uv; 
+			Vector2[] meshUVs = mesh.uv;
 			
 			for (int index = 0; index < meshUVs.Length; index++)
 			{

@@ -70,9 +70,7 @@ public class moneyData : MonoBehaviour
 	
 	public string getFormattedCashString()
 	{
-		int cash = currentCash; 
-		string cashString = "$ " + cash.ToString();
-		return cashString; 
+		return "$ " + currentCash.ToString();
 	}	
 
 	public string getCashString()
