@@ -38,7 +38,7 @@ public class AiHandler : MonoBehaviour {
 		// positions in players.
 		GameObject [] TPlayers = GameObject.FindGameObjectsWithTag("Player");
 		
-		short count=0;
+		short index=0;
 		
 		foreach (GameObject go in TPlayers)
 		{
@@ -49,8 +49,8 @@ public class AiHandler : MonoBehaviour {
 			statHolder.Add(ps);
 
 			ps.setTag();
-			go.name = count.ToString();
-			count++;
+			go.name = index.ToString();
+			index++;
 		}
 
 		// Build runs after every player has had scrimmage and setTag applied.

@@ -861,18 +861,18 @@ public class GUIHandler : MonoBehaviour
 
     private bool ActivateGameToast()
     {
-         string keyholder="game"+ game.ToString();
-         if(PlayerPrefs.HasKey(keyholder)) {
-             if (PlayerPrefs.GetString(keyholder)=="paidOut") {
+         string key="game"+ game.ToString();
+         if(PlayerPrefs.HasKey(key)) {
+             if (PlayerPrefs.GetString(key)=="paidOut") {
                  return false;
              } 
              else {
-                 PlayerPrefs.SetString(keyholder,"paidOut");
+                 PlayerPrefs.SetString(key,"paidOut");
                  return true;
              }
          } 
          else {
-             PlayerPrefs.SetString(keyholder,"paidOut");
+             PlayerPrefs.SetString(key,"paidOut");
              return true;
          }
      }

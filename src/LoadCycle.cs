@@ -98,7 +98,6 @@ float aspect = ToolBox.SetDevice();
 		Camera.main.fieldOfView = 29f;
 		}
 		
-		//job trophy changes
 	starX*=aspect;
 }	
 
